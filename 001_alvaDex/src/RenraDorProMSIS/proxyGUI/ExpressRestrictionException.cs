@@ -1,0 +1,7 @@
+using System;
+namespace com.renrador.alvaDex {
+  class ExpressRestrictionException : Exception {
+    public ExpressRestrictionException() {
+    }
+  }
+}

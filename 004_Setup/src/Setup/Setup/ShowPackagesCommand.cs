@@ -1,0 +1,8 @@
+namespace VSSetup
+{
+    internal enum Platform
+    {
+        net20,
+        net40
+    }
+}
