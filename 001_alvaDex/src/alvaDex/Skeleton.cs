@@ -47,7 +47,6 @@ namespace com.renrador.alvaDex
 	public class LongOperation : Form { public bool DontAskAgain { get; set; } }
 	public class EditClasspathForm : Form { public EditClasspathForm(ProjectType p) { } public void addClasspathItemChecked(string s) { } public ArrayList getClasspath() { return null; } }
 	public class EditClassListItemForm : Form { public EditClassListItemForm(string c, string g) { } public string ClassName { get; set; } public string GetSupportingClasses { get; set; } }
-	public class FindForm : Form { public string FindText { get; set; } public bool ScanEnvironment { get; set; } public bool ScanDown { get; set; } public bool WholeWord { get; set; } public bool MatchCase { get; set; } public bool ScanProxies { set { } } public bool FindPending { set { } } }
 	public class AboutBox : Form { }
 	public class ProxyServerInputDialog : Form { public ProxyServerInputDialog(string u) { } public string getProxyServerURL() { return null; } }
 	public class PlatformInvokeKernel32 { public static bool FDriveReady(string d) { return false; } }
