@@ -45,7 +45,6 @@ namespace com.renrador.alvaDex
 	}
 	public class BELTATRAProxyOptionsForm : Form { public bool AskAboutLong { get; set; } public bool VerboseMode { get; set; } }
 	public class LongOperation : Form { public bool DontAskAgain { get; set; } }
-	public class EditClassListItemForm : Form { public EditClassListItemForm(string c, string g) { } public string ClassName { get; set; } public string GetSupportingClasses { get; set; } }
 	public class AboutBox : Form { }
 	public class ProxyServerInputDialog : Form { public ProxyServerInputDialog(string u) { } public string getProxyServerURL() { return null; } }
 	public class PlatformInvokeKernel32 { public static bool FDriveReady(string d) { return false; } }
