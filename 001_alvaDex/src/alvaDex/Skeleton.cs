@@ -43,7 +43,6 @@ namespace com.renrador.alvaDex
 		public void killJavaSide() { }
 		public void killPollingThreads() { }
 	}
-	public class AboutBox : Form { }
 	public class ProxyServerInputDialog : Form { public ProxyServerInputDialog(string u) { } public string getProxyServerURL() { return null; } }
 	public class PlatformInvokeKernel32 { public static bool FDriveReady(string d) { return false; } }
 	public class RVOHelper { public static Color color(ReferenceValueOptions r) { return Color.Black; } public static string convertToString(ReferenceValueOptions r, bool j) { return null; } }
