@@ -4,11 +4,6 @@ using System.Collections;
 
 namespace com.renrador.jnbproxy
 {
-	public class DotNetAssemblies : MarshalByRefObject
-	{
-		public string[] loadAssemblies(string[] files) { throw new NotImplementedException(); }
-	}
-
 	public class DotNetClassInfo
 	{
 		internal static IClassInfo create(string className, string[] allClasses, AppDomain appDomain) { throw new NotImplementedException(); }
@@ -20,15 +15,5 @@ namespace com.renrador.jnbproxy
 	internal class DotNetClassTree
 	{
 		internal static IClassTree create(string assemblyFile, AppDomain appDomain) { throw new NotImplementedException(); }
-	}
-
-	public class MissingTypeException : Exception
-	{
-		public MissingTypeException(string className) : base(className) { }
-	}
-
-	public class DotNetClassTreeTypeLoadException : Exception
-	{
-		public DotNetClassTreeTypeLoadException(string message) : base(message) { }
 	}
 }
