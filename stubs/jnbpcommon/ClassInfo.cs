@@ -176,9 +176,22 @@ namespace com.renrador.jnbproxy
 			return num;
 		}
 
+		// True when every .NET type named (element types and generic arguments too) maps to a Java
+		// built-in type or is among existingClasses. A name without namespace is a type parameter.
 		internal static bool allExist(Hashtable existingClasses, params string[] classNames)
 		{
-			throw new NotImplementedException();
+			foreach (string className in classNames ?? new string[0])
+			{
+				foreach (string part in (className ?? "").Split('[', ']', ',', '&', '*'))
+				{
+					string name = part.Trim();
+					if (name.IndexOfAny(new char[] { '.', '+' }) >= 0 && !DotNetClassInfo.isBuiltIn(name) && !existingClasses.ContainsKey(name))
+					{
+						return false;
+					}
+				}
+			}
+			return true;
 		}
 	}
 }
