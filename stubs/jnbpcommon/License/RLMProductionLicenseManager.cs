@@ -116,7 +116,7 @@ namespace com.renrador.jnbproxy.proxym
 			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(activationURL + "?key=" + Uri.EscapeDataString(key));
 			request.Timeout = 10000;
 			if (!string.IsNullOrEmpty(proxyServerURL))
-				request.Proxy = new WebProxy(proxyServerURL);
+				request.Proxy = new ProxyServer(new Uri(proxyServerURL));
 			try
 			{
 				request.GetResponse().Close();
@@ -126,6 +126,16 @@ namespace com.renrador.jnbproxy.proxym
 				throw new InvalidLicenseException("The activation server refused the activation: " + exc.Message);
 			}
 			throw new InvalidLicenseException("The activation server refused the activation.");
+		}
+
+		// a proxy server used for this machine's addresses too (WebProxy never proxies loopback)
+		class ProxyServer : IWebProxy
+		{
+			readonly Uri uri;
+			public ProxyServer(Uri uri) { this.uri = uri; }
+			public ICredentials Credentials { get; set; }
+			public Uri GetProxy(Uri destination) { return uri; }
+			public bool IsBypassed(Uri host) { return false; }
 		}
 	}
 }
