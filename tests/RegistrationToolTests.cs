@@ -5,9 +5,11 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml;
 using com.renrador.alvaDex;
+using com.renrador.jnbproxy.proxym;
 using LicenseUtility;
 using Xunit;
 
@@ -101,7 +103,14 @@ public class RegistrationToolTests : IDisposable
     [Fact]
     public void R2_ProxyServerURLDialogSetsTheProxyOfActivation()
     {
-        string proxy = "http://127.0.0.1:" + ClosedPort() + "/";
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        string proxy = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
+        Task<string> request = Task.Run(() =>
+        {
+            using (TcpClient client = listener.AcceptTcpClient())
+                return new StreamReader(client.GetStream()).ReadLine();
+        });
         WhenShown(d =>
         {
             d.Controls.Find("urlTextBox", false)[0].Text = proxy;
@@ -110,6 +119,8 @@ public class RegistrationToolTests : IDisposable
         Click("click_ProxyServerURL_Button");
         Assert.Equal(proxy, Get<string>("proxyServerURL"));
         Assert.Contains("The activation server refused the activation", Activate("AB12-CD34-EF56-GH78"));
+        listener.Stop();
+        Assert.Equal("GET " + RLMProductionLicenseManager.activationURL + "?key=AB12-CD34-EF56-GH78 HTTP/1.1", request.Result);
     }
 
     [Fact]
