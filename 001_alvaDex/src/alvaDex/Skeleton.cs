@@ -43,12 +43,7 @@ namespace com.renrador.alvaDex
 		public void killJavaSide() { }
 		public void killPollingThreads() { }
 	}
-	public class ProxyServerInputDialog : Form { public ProxyServerInputDialog(string u) { } public string getProxyServerURL() { return null; } }
 	public class PlatformInvokeKernel32 { public static bool FDriveReady(string d) { return false; } }
 	public class RVOHelper { public static Color color(ReferenceValueOptions r) { return Color.Black; } public static string convertToString(ReferenceValueOptions r, bool j) { return null; } }
 	public class NotGeneratedInfo { public static void show(ArrayList l) { } }
-}
-namespace LicenseUtility
-{
-	public class RegistrationTool { public static string REGTOOL_CHECK_ACTSRV, REGTOOL_EMPTY_ACTKEY, REGTOOL_ACTON_LMONLY, REGTOOL_VERSION_MISMATCH, REGTOOL_PRODUCT_MISMATCH, REGTOOL_INVALID_FORMAT, REGTOOL_EMPTY_LMNAME, REGTOOL_EMPTY_LMPORT, REGTOOL_INVALID_PORT, REGTOOL_USELM_FAILED, REGTOOL_CONFIGFILE_FAIL, REGTOOL_CANT_PING, REGTOOL_CANT_REQUEST, REGTOOL_CANT_USELM, REGTOOL_MH_PRCH_LIC_BTTN, REGTOOL_MH_MODLIC_BTTN, REGTOOL_MH_ACTKEY_TB, REGTOOL_MH_ACTKEY_BTTN, REGTOOL_MH_COPYCP_BTTN, REGTOOL_MH_REQLIC_BTTN, REGTOOL_MH_LM_HOST, REGTOOL_MH_LM_PORT, REGTOOL_MH_LOADLIC_BTTN, REGTOOL_MH_OUTPUT_CFG; }
 }
