@@ -5,55 +5,6 @@ using System.IO;
 
 namespace com.renrador.jnbproxy
 {
-	public enum Signing
-	{
-		AssemblySigningDefault,
-		DontSign,
-		Sign,
-		DelaySign,
-		Delay = DelaySign,
-	}
-
-	public enum ReferenceValueOptions
-	{
-		Reference,
-		MarshalByValueFields,
-		ValueFields = MarshalByValueFields,
-		MarshalByValueJavaBeans,
-		MappedCollection = MarshalByValueJavaBeans,
-		MarshalByValueMapped,
-		Mapped = MarshalByValueMapped,
-	}
-
-	public class OptionsException : Exception
-	{
-		public OptionsException(string message) : base(message) { }
-	}
-
-	public class AbstractProxyException : Exception
-	{
-		public AbstractProxyException(string message) : base(message) { }
-	}
-
-	public class Options
-	{
-		public Options(string buildFilePath, bool verbose, string versionNumber, Signing signingAction, string snKey, bool isJSharpCompatible, bool is50Targeted)
-		{
-			throw new NotImplementedException();
-		}
-		public string AssemblyName { get { throw new NotImplementedException(); } }
-		public string Directory { get { throw new NotImplementedException(); } }
-		public bool Append { get { throw new NotImplementedException(); } }
-		public bool Verbose { get { throw new NotImplementedException(); } }
-		public bool NoSupportingClasses { get { throw new NotImplementedException(); } }
-		public string VersionNumber { get { throw new NotImplementedException(); } }
-		public Signing SigningAction { get { throw new NotImplementedException(); } }
-		public string KeyFile { get { throw new NotImplementedException(); } }
-		public bool IsJSharpCompatible { get { throw new NotImplementedException(); } }
-		public bool Is50Targeted { get { throw new NotImplementedException(); } }
-		public static bool isValidJavaMemoryValue(string value) { throw new NotImplementedException(); }
-	}
-
 	public class ReferenceValueData
 	{
 		protected Hashtable referenceValueInfo = new Hashtable();
