@@ -26,15 +26,4 @@ namespace com.renrador.jnbproxy
 		public ArrayList MissingClasses { get { throw new NotImplementedException(); } }
 		public ArrayList EEClasses { get { throw new NotImplementedException(); } }
 	}
-
-	public class StandardIO
-	{
-		public static TextWriter Out = Console.Out;
-		public static TextWriter Error = Console.Error;
-	}
-
-	public class ErrorLogger
-	{
-		public static void logException(Exception e) { throw new NotImplementedException(); }
-	}
 }
