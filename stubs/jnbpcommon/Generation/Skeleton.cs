@@ -5,18 +5,6 @@ using System.IO;
 
 namespace com.renrador.jnbproxy
 {
-	public class ReferenceValueData
-	{
-		protected Hashtable referenceValueInfo = new Hashtable();
-		protected AppDomain dotNetAssembliesAppDomain;
-		protected bool isChanged;
-		public ReferenceValueData() { }
-		public bool IsChanged { get { return isChanged; } }
-		protected virtual void report(string message) { throw new NotImplementedException(); }
-		public ReferenceValueOptions refOrValue(string className) { throw new NotImplementedException(); }
-		public void dotNetValidate(string className) { throw new NotImplementedException(); }
-	}
-
 	public class ProxyAssembly
 	{
 		public ProxyAssembly(string[] classes, ReferenceValueData refValData, Hashtable threadTrue, string assemblyName, string directory, bool append, bool verbose, bool noSupportingClasses, string versionNumber, Signing signingAction, string keyFile, bool isJSharpCompatible)

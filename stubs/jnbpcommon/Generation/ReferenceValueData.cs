@@ -1,0 +1,119 @@
+// Stand-in for the product's jnbpcommon: how each proxied class is passed (by reference or by value),
+// read from the class information a project keeps for it, and the check a Java->.NET build makes of it.
+using System;
+using System.Collections;
+
+namespace com.renrador.jnbproxy
+{
+	public class ReferenceValueData
+	{
+		// class name -> InternedClassInfo
+		protected Hashtable referenceValueInfo = new Hashtable();
+		protected AppDomain dotNetAssembliesAppDomain;
+		protected bool isChanged;
+
+		public ReferenceValueData()
+		{
+		}
+
+		public bool IsChanged
+		{
+			get { return isChanged; }
+		}
+
+		// UpdatableReferenceValueData collects the reports for its dialog.
+		protected virtual void report(string message)
+		{
+			StandardIO.Out.WriteLine(message);
+		}
+
+		public ReferenceValueOptions refOrValue(string className)
+		{
+			InternedClassInfo info = classInfo(className);
+			return info == null ? ReferenceValueOptions.Reference : info.referenceOrValue;
+		}
+
+		// A .NET class that cannot be passed by value as chosen is reported and set back to Reference.
+		public void dotNetValidate(string className)
+		{
+			InternedClassInfo info = classInfo(className);
+			if (info == null || info.referenceOrValue == ReferenceValueOptions.Reference)
+			{
+				return;
+			}
+			string problem = valueProblem(info, className);
+			if (problem != null)
+			{
+				report(className + " cannot be passed by value: " + problem + ". It is passed by reference.");
+				info.referenceOrValue = ReferenceValueOptions.Reference;
+				isChanged = true;
+			}
+		}
+
+		internal InternedClassInfo classInfo(string className)
+		{
+			return referenceValueInfo[className] as InternedClassInfo;
+		}
+
+		private static string valueProblem(InternedClassInfo info, string className)
+		{
+			if (info.isInterface)
+			{
+				return "it is an interface";
+			}
+			switch (info.referenceOrValue)
+			{
+				case ReferenceValueOptions.Mapped:
+					return DotNetClassInfo.isMappable(className) ? null : "it is not a collection that can be mapped";
+				case ReferenceValueOptions.ValueFields:
+					if (info.isEnum)
+					{
+						return null;
+					}
+					if (!info.isStruct && !hasDefaultConstructor(info))
+					{
+						return "it has no public constructor without parameters";
+					}
+					return hasInstanceFields(info) ? null : "it has no public fields or properties";
+				default:
+					return "JavaBeans apply to Java classes only";
+			}
+		}
+
+		private static bool hasDefaultConstructor(InternedClassInfo info)
+		{
+			foreach (BELTATRAConstructorInfo constructor in info.constructors ?? new BELTATRAConstructorInfo[0])
+			{
+				if (constructor.isPublic && (constructor.paramClasses == null || constructor.paramClasses.Length == 0))
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		private static bool hasInstanceFields(InternedClassInfo info)
+		{
+			foreach (BELTATRAFieldInfo field in info.fields ?? new BELTATRAFieldInfo[0])
+			{
+				if (field.isPublic && !isStatic(field.modifiers))
+				{
+					return true;
+				}
+			}
+			foreach (BELTATRAPropertyInfo property in info.properties ?? new BELTATRAPropertyInfo[0])
+			{
+				if (property.isPublic && !isStatic(property.modifiers))
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		internal static bool isStatic(string[] modifiers)
+		{
+			return modifiers != null && Array.IndexOf(modifiers, "static") >= 0;
+		}
+	}
+}
