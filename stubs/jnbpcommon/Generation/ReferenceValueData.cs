@@ -96,14 +96,14 @@ namespace com.renrador.jnbproxy
 		{
 			foreach (BELTATRAFieldInfo field in info.fields ?? new BELTATRAFieldInfo[0])
 			{
-				if (field.isPublic && !isStatic(field.modifiers))
+				if (field.isPublic && !hasModifier(field.modifiers, "static"))
 				{
 					return true;
 				}
 			}
 			foreach (BELTATRAPropertyInfo property in info.properties ?? new BELTATRAPropertyInfo[0])
 			{
-				if (property.isPublic && !isStatic(property.modifiers))
+				if (property.isPublic && !hasModifier(property.modifiers, "static"))
 				{
 					return true;
 				}
@@ -111,9 +111,9 @@ namespace com.renrador.jnbproxy
 			return false;
 		}
 
-		internal static bool isStatic(string[] modifiers)
+		internal static bool hasModifier(string[] modifiers, string modifier)
 		{
-			return modifiers != null && Array.IndexOf(modifiers, "static") >= 0;
+			return modifiers != null && Array.IndexOf(modifiers, modifier) >= 0;
 		}
 	}
 }
