@@ -142,6 +142,15 @@ public class RegistrationToolTests : IDisposable
     }
 
     [Fact]
+    public void R4_LicencePagesOpenThroughTheSystemsUrlHandler()
+    {
+        // no browser or URL handler here: the tool says so and goes on
+        foreach (string handler in new[] { "requestLicense_Click", "purchaseLicense_Click", "modifyCurrentLicense_Click" })
+            Click(handler);
+        Assert.False(form.IsDisposed);
+    }
+
+    [Fact]
     public void R6_ExportsTheLicenceManagerConfigFile()
     {
         string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".config");

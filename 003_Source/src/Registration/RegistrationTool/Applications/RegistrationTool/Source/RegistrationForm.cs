@@ -259,7 +259,15 @@ namespace com.renrador.alvaDex
         private void requestLicense_Click(object sender, System.EventArgs e)
         {
             // started registration website.
-            System.Diagnostics.Process.Start("http://www.vendor.example/swreg.htm?");
+            try
+            {
+                System.Diagnostics.Process.Start("http://www.vendor.example/swreg.htm?");
+            }
+            catch (Exception exc)
+            {
+                // no URL handler on this machine
+                writeLine(exc.Message);
+            }
         }
 
         /// <summary>
@@ -512,13 +520,29 @@ namespace com.renrador.alvaDex
                 default: store_site = "http://www.vendor.example"; break;
             }
 
-            System.Diagnostics.Process.Start(store_site);
+            try
+            {
+                System.Diagnostics.Process.Start(store_site);
+            }
+            catch (Exception exc)
+            {
+                // no URL handler on this machine
+                writeLine(exc.Message);
+            }
         }
 
         private void modifyCurrentLicense_Click(object sender, System.EventArgs e)
         {
             // started registration website.
-            System.Diagnostics.Process.Start("http://www.vendor.example/swreg.htm?");
+            try
+            {
+                System.Diagnostics.Process.Start("http://www.vendor.example/swreg.htm?");
+            }
+            catch (Exception exc)
+            {
+                // no URL handler on this machine
+                writeLine(exc.Message);
+            }
         }
 
         private void purchaseLicense_MH(object sender, System.EventArgs e)
