@@ -7,9 +7,6 @@ using com.renrador.jnbproxy;
 
 namespace com.renrador.alvaDex
 {
-	public enum ProjectType { DotNetToJava, JavaToDotNet }
-	public enum MissingClassesType { Missing, missingClasses = Missing, eeClasses }
-	public enum LaunchType { NewNetJava, NewJavaNet, OpenRecent, OpenExisting }
 	public class ProjectDocument
 	{
 		public ProjectDocument() { }

@@ -1,0 +1,12 @@
+namespace com.renrador.alvaDex
+{
+	/// <summary>
+	/// What MissingClassesForm reports: classes that were not found, or classes that need an EE licence.
+	/// </summary>
+	public enum MissingClassesType
+	{
+		Missing,
+		missingClasses = Missing,
+		eeClasses
+	}
+}
