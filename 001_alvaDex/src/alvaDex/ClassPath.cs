@@ -119,14 +119,12 @@ namespace com.renrador.alvaDex
             }
             else if (basePath.FolderChain.Count == 0)
                 return objectPath.ToString();
-            else if (objectPath.FolderChain.Count == 0 || ((string)objectPath.FolderChain[0]) == "..")
+            else
             {
                 basePath.FolderChain.RemoveAt(0);
                 objectPath.FolderChain.Insert(0, "..");
                 return relativizeOnePath(objectPath, basePath);
             }
-            else
-                return objectPath.ToString();
         }
 
         /// <summary>
