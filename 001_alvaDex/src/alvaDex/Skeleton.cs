@@ -7,22 +7,6 @@ using com.renrador.jnbproxy;
 
 namespace com.renrador.alvaDex
 {
-	public class ProjectDocument
-	{
-		public ProjectDocument() { }
-		public static ProjectDocument restore(string file) { throw new NotImplementedException(); }
-		public void save() { }
-		public void saveAs(string file) { }
-		public ProjectType ProjType { get; set; }
-		public string ProjectName { get { return null; } }
-		public string BuildName { get; set; }
-		public string FilePath { get { return null; } }
-		public ArrayList EnvironmentInfo { get; set; }
-		public ArrayList ProxyInfo { get; set; }
-		public ClassPath Classpath { get; set; }
-		public StrongNamingOptions SNOptions { get { return null; } }
-		public bool needJavaSide() { return false; }
-	}
 	public class MRUFiles
 	{
 		public MRUFiles() { }
