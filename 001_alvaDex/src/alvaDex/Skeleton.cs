@@ -7,14 +7,6 @@ using com.renrador.jnbproxy;
 
 namespace com.renrador.alvaDex
 {
-	public class MRUFiles
-	{
-		public MRUFiles() { }
-		public MRUFiles(MainForm f, MenuItem m) { }
-		public string this[int i] { get { return null; } }
-		public int Length { get { return 0; } }
-		public void add(string s) { }
-	}
 	public class JavaStarter
 	{
 		public static JavaStarter Instance = new JavaStarter();
