@@ -7,15 +7,6 @@ using com.renrador.jnbproxy;
 
 namespace com.renrador.alvaDex
 {
-	public class JavaStarter
-	{
-		public static JavaStarter Instance = new JavaStarter();
-		public void javaRestart(ProjectDocument p, EditorPanel e) { }
-		public bool checkJavaStart(ProjectDocument p, EditorPanel e) { return false; }
-		public void javaStop() { }
-		public void killJavaSide() { }
-		public void killPollingThreads() { }
-	}
 	public class BELTATRAProxyOptionsForm : Form { public bool AskAboutLong { get; set; } public bool VerboseMode { get; set; } }
 	public class LongOperation : Form { public bool DontAskAgain { get; set; } }
 	public class EditClasspathForm : Form { public EditClasspathForm(ProjectType p) { } public void addClasspathItemChecked(string s) { } public ArrayList getClasspath() { return null; } }
