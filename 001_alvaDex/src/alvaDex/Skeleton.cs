@@ -14,9 +14,6 @@ namespace com.renrador.alvaDex
 	public class FindForm : Form { public string FindText { get; set; } public bool ScanEnvironment { get; set; } public bool ScanDown { get; set; } public bool WholeWord { get; set; } public bool MatchCase { get; set; } public bool ScanProxies { set { } } public bool FindPending { set { } } }
 	public class AboutBox : Form { }
 	public class ProxyServerInputDialog : Form { public ProxyServerInputDialog(string u) { } public string getProxyServerURL() { return null; } }
-	public class PlatformInvokeKernel32 { public static bool FDriveReady(string d) { return false; } }
-	public class RVOHelper { public static Color color(ReferenceValueOptions r) { return Color.Black; } public static string convertToString(ReferenceValueOptions r, bool j) { return null; } }
-	public class NotGeneratedInfo { public static void show(ArrayList l) { } }
 }
 namespace LicenseUtility
 {
