@@ -452,7 +452,7 @@ namespace com.renrador.alvaDex {
 			keyWriter.SetValue(JAVAMEM, (javaMem==null)?"":javaMem);
 			keyWriter.SetValue(ISJSHARPCOMPATIBLE, isJSharpCompatible);
 			keyWriter.SetValue(IS50TARGETED, is50Targeted);
-			keyWriter.SetValue(PROTOCOLNAME, protocol.ToString());
+			keyWriter.SetValue(PROTOCOLNAME, protocol.ToString().ToLower());
 			keyWriter.SetValue(REMOTEHOSTNAME, remoteHost);
 			keyWriter.SetValue(REMOTEPORTNAME, remotePort.ToString());
 			keyWriter.SetValue(JVMDLLNAME, jvmDll.ToString());
