@@ -8,6 +8,10 @@ using System.Threading;
 using System.Windows.Forms;
 using com.renrador.jnbproxy.proxym;
 using Microsoft.Win32;
+using Xunit;
+
+// the forms, the registry and the Java side are shared by all tests: one at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Drives BELTATRAProxy's forms as a user does: on one UI thread, answering each modal dialog in turn.
 static class Gui
