@@ -31,13 +31,12 @@ static class Gui
 	// Java options as JavaOptions reads them: the Java side of stubs/ started automatically.
 	public static void SetJavaOptions(string protocol = "binary", int port = 6085)
 	{
-		string bin = AppDomain.CurrentDomain.BaseDirectory + "../";
 		using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\RenraDor\RenraDorPro\V4.1\JavaOptions"))
 		{
 			key.SetValue("startJavaAutomatically", "True");
 			key.SetValue("javaExe", "/usr/bin/java");
 			key.SetValue("jaxpLibraries", "");
-			key.SetValue("jnbcoreFile", Path.GetFullPath(bin + "jnbcore.jar"));
+			key.SetValue("jnbcoreFile", Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "jnbcore.jar")));
 			key.SetValue("bcelFile", "/usr/share/java/bcel.jar");
 			key.SetValue("protocol", protocol);
 			key.SetValue("remotePort", port.ToString());
