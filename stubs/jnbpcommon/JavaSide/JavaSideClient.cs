@@ -2,9 +2,10 @@
 // Every scheme talks to the stand-in Java side (stubs/java) with its one small TCP protocol: TCP (binary) and HTTP (SOAP)
 // go to the configured host and port. The shared-memory scheme (in the product a JVM inside this process through jvm.dll)
 // has no in-process JVM here: it means the same Java side on loopback, 127.0.0.1 at port 6085 (JavaOptions' default port);
-// its jvm, jnbcore, bcel, classpath and options are only recorded.
+// the configuration starts that Java side as the in-process JVM would be: the "jvm" setting names the java program here.
 using System;
 using System.Collections;
+using System.Diagnostics;
 using System.IO;
 using System.Net.Sockets;
 using System.Runtime.Remoting;
@@ -26,11 +27,17 @@ namespace com.renrador.jnbproxy
 
 		public static void specifyRemotingConfiguration(JavaScheme scheme, string jvmDll, string jnbcoreJar, string bcelJar, string classpath, params string[] jvmOptions)
 		{
-			configure(string.Join("|", scheme.ToString(), jvmDll, jnbcoreJar, bcelJar, classpath, string.Join(" ", jvmOptions)), "127.0.0.1", sharedMemoryPort);
+			if (configure(string.Join("|", scheme.ToString(), jvmDll, jnbcoreJar, bcelJar, classpath, string.Join(" ", jvmOptions)), "127.0.0.1", sharedMemoryPort))
+			{
+				Process java = Process.Start(new ProcessStartInfo(jvmDll, string.Join(" ", jvmOptions) + " -cp \"" + jnbcoreJar + Path.PathSeparator + bcelJar
+					+ "\" com.renrador.jnbcore.JavaSide " + sharedMemoryPort + " \"" + classpath + "\"") { UseShellExecute = false });
+				AppDomain.CurrentDomain.ProcessExit += (sender, e) => java.Kill();
+			}
 		}
 
 		// Remoting is configured once per process: another configuration takes effect only after a restart.
-		private static void configure(string wanted, string newHost, int newPort)
+		// True when this is the first configuration.
+		private static bool configure(string wanted, string newHost, int newPort)
 		{
 			lock (typeof(BELTATRARemotingConfiguration))
 			{
@@ -38,9 +45,11 @@ namespace com.renrador.jnbproxy
 				{
 					throw new RemotingException("Remoting is already configured for this process");
 				}
+				bool first = configuration == null;
 				configuration = wanted;
 				host = newHost;
 				port = newPort;
+				return first;
 			}
 		}
 	}
