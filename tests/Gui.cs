@@ -89,10 +89,18 @@ static class Gui
 			if (!f.Modal || !f.Visible || answered.Contains(f))
 				continue;
 			answered.Add(f);
+			f.VisibleChanged += forget; // once closed, a dialog shown again (file dialogs are) is answered anew
 			Seen.Add(isMessageBox(f) ? (string)Get(f, "msgbox_text") : f.GetType().Name);
 			if (answers.Count == 0 || !answers.Dequeue()(f))
 				f.DialogResult = DialogResult.Cancel; // unexpected: Seen tells
 		}
+	}
+
+	static void forget(object sender, EventArgs e)
+	{
+		Form f = (Form)sender;
+		if (!f.Visible && answered.Remove(f))
+			f.VisibleChanged -= forget;
 	}
 
 	public static object Get(object o, string name)
