@@ -451,12 +451,13 @@ namespace com.renrador.alvaDex
 					currentProject = oldProject;
 					return;
 				}
-				oldProject = null;
 				ProxyManager pm = ProxyMFactory.getInstance("PProxyManager");
 				if (pm.isExpress() && currentProject.ProjType == ProjectType.JavaToDotNet)
 				{
+					currentProject = oldProject;
 					throw new ExpressRestrictionException();
 				}
+				oldProject = null;
 				if (AddMRUFile != null)
 				{
 					AddMRUFile(theFileName);
