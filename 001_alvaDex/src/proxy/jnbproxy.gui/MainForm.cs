@@ -1244,6 +1244,7 @@ namespace com.renrador.alvaDex
 			{
 				outputBox.Dispose();
 			}catch(Exception){}
+			this.Closing -= new System.ComponentModel.CancelEventHandler(this.MainForm_Closing); // done above; Mono's Application.Exit raises Closing
 			Application.Exit();
 		}
 
@@ -1335,6 +1336,7 @@ namespace com.renrador.alvaDex
 
 		private void MainForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
+			this.Closing -= new System.ComponentModel.CancelEventHandler(this.MainForm_Closing); // Mono's Application.Exit raises Closing again
 			editorPanel.terminate();
 
 			editorPanel.saveIfModified();
