@@ -23,5 +23,6 @@ public class StartTests
 				Assert.Contains("untitled", main.Text);
 			}
 		});
+		JavaStarter.Instance.killJavaSide();
 	}
 }
