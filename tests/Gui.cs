@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
+using com.renrador.jnbproxy;
 using com.renrador.jnbproxy.proxym;
 using Microsoft.Win32;
 using Xunit;
@@ -31,6 +32,8 @@ static class Gui
 	// Java options as JavaOptions reads them: the Java side of stubs/ started automatically.
 	public static void SetJavaOptions(string protocol = "binary", int port = 6085)
 	{
+		// as at a fresh start of the program: remoting is configured once per process
+		typeof(BELTATRARemotingConfiguration).GetField("configuration", All).SetValue(null, null);
 		using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\RenraDor\RenraDorPro\V4.1\JavaOptions"))
 		{
 			key.SetValue("startJavaAutomatically", "True");
@@ -84,8 +87,6 @@ static class Gui
 
 	static void answerDialogs()
 	{
-		// a dialog shown again (Mono's file dialogs keep their form) is answered again
-		answered.RemoveWhere(f => !f.Visible);
 		foreach (Form f in new ArrayList(Application.OpenForms))
 		{
 			if (!f.Modal || !f.Visible || answered.Contains(f))
