@@ -1,0 +1,375 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using com.renrador.alvaDex;
+using com.renrador.jnbproxy;
+using Xunit;
+
+// G6-G16 in a .NET->Java project: the Java classes of a small jar through MainForm and EditorPanel, with the Java side
+// that JavaStarter starts.
+public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
+{
+	// demo.jar: a superclass, a subclass with a field constant, an interface, an exception, a class that another one uses
+	public class Jar : IDisposable
+	{
+		public readonly string Dir = Path.Combine(Path.GetTempPath(), "n2j-" + Guid.NewGuid().ToString("N"));
+		public readonly int Port;
+
+		public Jar()
+		{
+			string src = Path.Combine(Dir, "src", "demo");
+			Directory.CreateDirectory(src);
+			Source(src, "Named", "public interface Named { String name(); }");
+			Source(src, "Base", "public class Base { public int id; public Base() {} public int getId() { return id; } }");
+			Source(src, "Part", "public class Part { public Part() {} }");
+			Source(src, "WidgetException", "public class WidgetException extends Exception { public WidgetException(String m) { super(m); } }");
+			Source(src, "Widget", "public class Widget extends Base implements Named { public static final int LIMIT = 10; public Widget() {} public String name() { return \"w\"; } public Part part() { return null; } public void check(Part p) throws WidgetException {} public static class Kind {} }");
+			Tool("javac", "-d \"" + Path.Combine(Dir, "classes") + "\" \"" + src + "\"/*.java");
+			Tool("jar", "cf \"" + JarFile + "\" -C \"" + Path.Combine(Dir, "classes") + "\" .");
+			File.WriteAllText(NotAJar, "not a jar");
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			listener.Stop();
+		}
+
+		public string JarFile { get { return Path.Combine(Dir, "demo.jar"); } }
+		public string NotAJar { get { return Path.Combine(Dir, "text.jar"); } }
+
+		static void Source(string dir, string name, string body)
+		{
+			File.WriteAllText(Path.Combine(dir, name + ".java"), "package demo;\n" + body + "\n");
+		}
+
+		static void Tool(string tool, string args)
+		{
+			using (Process p = Process.Start(new ProcessStartInfo("/bin/sh", "-c '" + tool + " " + args + "'") { UseShellExecute = false }))
+			{
+				p.WaitForExit();
+				Assert.Equal(0, p.ExitCode);
+			}
+		}
+
+		public void Dispose()
+		{
+			Directory.Delete(Dir, true);
+		}
+	}
+
+	readonly Jar jar;
+	MainForm main;
+	EditorPanel panel;
+	// the output pane's lines (Mono's TextBox takes most of a second a line once it holds its 200 lines)
+	readonly StringWriter output = new StringWriter();
+
+	public DotNetToJavaTests(Jar jar)
+	{
+		this.jar = jar;
+	}
+
+	// MainForm behind the licence check, answering the launch dialog with a new .NET->Java project
+	void Run(Action body)
+	{
+		Gui.Seen.Clear();
+		Gui.PassLicenceGate();
+		Gui.SetJavaOptions("binary", jar.Port);
+		// remoting is configured once per process: as at a fresh start
+		typeof(BELTATRARemotingConfiguration).GetField("configuration", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		Gui.Run(() =>
+		{
+			Gui.Expect<LaunchForm>(f => { ((RadioButton)Gui.Get(f, "newNetJavaRadioButton1")).Checked = true; Gui.Click(f, "okButton"); });
+			try
+			{
+				using (main = new MainForm())
+				{
+					main.Show();
+					panel = (EditorPanel)Gui.Get(main, "editorPanel");
+					StandardIO.Out = TextWriter.Synchronized(output);
+					body();
+				}
+			}
+			finally
+			{
+				JavaStarter.Instance.killJavaSide();
+			}
+		});
+	}
+
+	string Output { get { return output.ToString(); } }
+
+	// pumps the UI until done
+	static void WaitFor(Func<bool> done, int seconds = 60)
+	{
+		for (DateTime end = DateTime.Now.AddSeconds(seconds); !done(); Thread.Sleep(20))
+		{
+			if (DateTime.Now > end)
+				throw new TimeoutException("dialogs seen: " + string.Join(" | ", Gui.Seen));
+			Application.DoEvents();
+		}
+	}
+
+	void WaitForThread(string name)
+	{
+		WaitFor(() => { Thread t = (Thread)Gui.Get(panel, name); return t == null || !t.IsAlive; }, 120);
+		Application.DoEvents();
+	}
+
+	// Edit Classpath: Add ... opens NewClasspathElem, where the entry is typed in
+	void EditClasspath(string entry)
+	{
+		Gui.Expect<EditClasspathForm>(f => f.BeginInvoke((Action)(() => { Gui.Click(f, "addButton"); Gui.Click(f, "okButton"); })));
+		Gui.Expect<NewClasspathElem>(f => { ((TextBox)Gui.Get(f, "fileNameText")).Text = entry; Gui.Click(f, "okButton"); });
+		Gui.Click(main, "editClasspathMenuItem");
+	}
+
+	// Mono's file dialogs: the file name typed in and Open/Save clicked, once the folder is listed
+	static void ExpectFileDialog(string file)
+	{
+		Gui.Expect<Form>(d =>
+		{
+			object dialog = Gui.Get(d, "owner"), vfs = Gui.Get(dialog, "vfs");
+			Thread lister = (Thread)Gui.Get(vfs, "worker");
+			if (lister != null) lister.Join();
+			((ComboBox)Gui.Get(dialog, "fileNameComboBox")).Text = file;
+			Gui.Call(dialog, "OnClickOpenSaveButton", null, EventArgs.Empty);
+		});
+	}
+
+	TreeView Environment { get { return (TreeView)Gui.Get(panel, "environmentTree"); } }
+	TreeView Proxies { get { return (TreeView)Gui.Get(panel, "proxyTreeView"); } }
+
+	// the node of a package, or of a class ("demo.Widget"); null when not there
+	static TreeNode Node(TreeView view, string name)
+	{
+		foreach (TreeNode p in view.Nodes)
+		{
+			if (p.Text == name) return p;
+			foreach (TreeNode c in p.Nodes)
+				if (c.FullPath == name) return c;
+		}
+		return null;
+	}
+
+	// the classes of a package as "Name:NodeType ..."
+	static string Classes(TreeView view, string package)
+	{
+		TreeNode p = Node(view, package);
+		if (p == null) return null;
+		List<string> names = new List<string>();
+		foreach (TreeNode c in p.Nodes) names.Add(c.Text + ":" + c.GetType().Name);
+		return string.Join(" ", names);
+	}
+
+	// a click in a node's box: one AfterCheck ByMouse, as on Windows (Mono's own click keeps ByMouse for the handler's changes too)
+	static void MouseCheck(TreeNode node, bool check)
+	{
+		typeof(TreeNode).GetField("check", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(node, check);
+		Gui.Call(node.TreeView, "OnAfterCheck", new TreeViewEventArgs(node, TreeViewAction.ByMouse));
+	}
+
+	static void Check(TreeView view, params string[] names)
+	{
+		foreach (string name in names)
+			Node(view, name).Checked = true;
+	}
+
+	// the classpath set to the jar and four of its classes added by name, without supporting classes
+	void Load()
+	{
+		EditClasspath(jar.JarFile);
+		AddClasses("demo.Widget", "demo.Widget$Kind", "demo.Part", "demo.WidgetException");
+	}
+
+	// Add Classes from Classpath: ClassListForm with the classes ("name" or "name+" with supporting classes)
+	void AddClasses(params string[] classes)
+	{
+		Gui.Expect<ClassListForm>(f =>
+		{
+			foreach (string c in classes)
+			{
+				((TextBox)Gui.Get(f, "className")).Text = c.TrimEnd('+');
+				((CheckBox)Gui.Get(f, "supportingClassCheckBox")).Checked = c.EndsWith("+");
+				Gui.Click(f, "addButton");
+			}
+			Gui.Click(f, "okButton");
+		});
+		if (Array.Exists(classes, c => c.EndsWith("+")))
+			Gui.Expect<LongOperation>(f => Gui.Click(f, "yesButton"));
+		Gui.Click(main, "addClassesFromClasspathMenuItem");
+		WaitForThread("addFromClasspathThread");
+	}
+
+	[Fact]
+	public void G6_EditedClasspathRestartsTheJavaSideWithIt()
+	{
+		Run(() =>
+		{
+			Assert.True(JavaStarter.Instance.checkJavaStart(panel.CurrentProject, panel));
+			Assert.Throws<com.renrador.jnbcore.ClassNotFoundException>(() => ClassInfoFactory.createClassInfo(CIOrigination.Java, "demo.Widget", null));
+			EditClasspath(jar.JarFile);
+			Assert.Equal(new[] { jar.JarFile }, panel.CurrentProject.Classpath.toArray());
+			Assert.EndsWith("*", main.Text);
+			Assert.True(JavaStarter.Instance.checkJavaStart(panel.CurrentProject, panel));
+			Assert.Equal("demo.Base", ClassInfoFactory.createClassInfo(CIOrigination.Java, "demo.Widget", null).superclassName);
+			Assert.Equal(new[] { "LaunchForm", "EditClasspathForm", "NewClasspathElem" }, Gui.Seen);
+		});
+	}
+
+	[Fact]
+	public void G7_AddsTheClassesOfAJarFile()
+	{
+		Run(() =>
+		{
+			EditClasspath(jar.JarFile);
+			ExpectFileDialog(jar.JarFile);
+			Gui.Click(main, "addClassesFromJarFileMenuItem");
+			WaitForThread("jarLoaderThread");
+			Assert.Equal("Base:ClassNode Named:InterfaceNode Part:ClassNode Widget:ClassNode Widget$Kind:ClassNode WidgetException:ExceptionNode", Classes(Environment, "demo"));
+			// and their supporting classes
+			Assert.NotNull(Node(Environment, "java.lang.String"));
+			Assert.Contains("OPERATION COMPLETED (" + jar.JarFile + ")", Output);
+			Assert.Equal(4, Gui.Seen.Count);
+		});
+	}
+
+	[Fact]
+	public void G8_AddsClassesByNameWithAndWithoutSupportingClasses()
+	{
+		Run(() =>
+		{
+			EditClasspath(jar.JarFile);
+			AddClasses("demo.Widget");
+			Assert.Equal("Base:ClassNode Named:InterfaceNode Widget:ClassNode", Classes(Environment, "demo"));
+			Assert.Equal("Object:ClassNode", Classes(Environment, "java.lang"));
+			// the supporting classes asked for in EditClassListItemForm: LongOperation asks first
+			Gui.Expect<ClassListForm>(f =>
+			{
+				((TextBox)Gui.Get(f, "className")).Text = "demo.Part";
+				((CheckBox)Gui.Get(f, "supportingClassCheckBox")).Checked = false;
+				Gui.Click(f, "addButton");
+				((ListView)Gui.Get(f, "classList")).Items[0].Selected = true;
+				f.BeginInvoke((Action)(() => { Gui.Click(f, "editButton"); Gui.Click(f, "okButton"); }));
+			});
+			Gui.Expect<EditClassListItemForm>(f =>
+			{
+				Assert.Equal("No", f.GetSupportingClasses);
+				((CheckBox)Gui.Get(f, "supportingClassCheckBox")).Checked = true;
+				Gui.Click(f, "okButton");
+			});
+			Gui.Expect<LongOperation>(f => Gui.Click(f, "yesButton"));
+			Gui.Click(main, "addClassesFromClasspathMenuItem");
+			WaitForThread("addFromClasspathThread");
+			Assert.Equal("Base:ClassNode Named:InterfaceNode Part:ClassNode Widget:ClassNode", Classes(Environment, "demo"));
+			Assert.NotNull(Node(Environment, "java.lang.String"));
+			Assert.NotNull(Node(Environment, "java.lang.Class"));
+			Assert.Equal(new[] { "LaunchForm", "EditClasspathForm", "NewClasspathElem", "ClassListForm", "ClassListForm", "EditClassListItemForm", "LongOperation" }, Gui.Seen);
+		});
+	}
+
+	[Fact]
+	public void G9_ShowsTheSignatureOfTheSelectedClass()
+	{
+		Run(() =>
+		{
+			Load();
+			Environment.SelectedNode = Node(Environment, "demo.Widget");
+			string signature = ((RichTextBox)Gui.Get(panel, "signatureTextBox")).Text.Replace("\r", "");
+			Assert.StartsWith("public \nclass\ndemo.Widget\nextends \n\tdemo.Base\nimplements \n\tdemo.Named\n{\n\tpublic static final int LIMIT;\n\n\tpublic demo.Widget ();\n", signature);
+			Assert.Contains("\tpublic demo.Part part ();\n", signature);
+			Assert.Contains("\tpublic void check (demo.Part);\n", signature);
+			Assert.EndsWith("}", signature);
+		});
+	}
+
+	[Fact]
+	public void G10_AddAddPlusAndDeleteExposedProxies()
+	{
+		Run(() =>
+		{
+			Load();
+			Check(Environment, "demo.Widget", "demo.Base", "demo.Named");
+			Gui.Click(panel, "addButton");
+			// java.lang.Object goes along unchecked
+			Assert.Equal("Base:ClassNode Named:InterfaceNode Widget:ClassNode", Classes(Proxies, "demo"));
+			Assert.Equal("Object:ClassNode", Classes(Proxies, "java.lang"));
+			Assert.True(((MenuItem)Gui.Get(main, "buildMenuItem")).Enabled);
+			Gui.Call(panel, "clearAllInEnvironment");
+			Check(Environment, "demo.Part");
+			Gui.Expect<LongOperation>(f => Gui.Click(f, "yesButton"));
+			Gui.Click(panel, "addPlusButton");
+			WaitForThread("addPlusThread");
+			Assert.Equal("Base:ClassNode Named:InterfaceNode Part:ClassNode Widget:ClassNode", Classes(Proxies, "demo"));
+			Assert.NotNull(Node(Proxies, "java.lang.String"));
+			Assert.NotNull(Node(Environment, "java.lang.String"));
+			Check(Proxies, "demo.Widget", "java.lang");
+			Gui.Click(panel, "deleteButton");
+			Assert.Equal("Base:ClassNode Named:InterfaceNode Part:ClassNode", Classes(Proxies, "demo"));
+			Assert.Null(Node(Proxies, "java.lang"));
+		});
+	}
+
+	[Fact]
+	public void G11_CheckAllClearAllAndTheTreeCheckRules()
+	{
+		Run(() =>
+		{
+			Load();
+			Gui.Click(main, "checkAllInEnvMenuItem");
+			Assert.Equal(13, Checked(Environment));
+			Gui.Click(panel, "addButton");
+			Gui.Click(main, "clearAllInEnvMenuItem");
+			Assert.Equal(0, Checked(Environment));
+			// java.lang.Object stays unchecked in the exposed proxies, and so does its package
+			Gui.Click(main, "checkAllInExpProxiesMenuItem");
+			Assert.Equal(11, Checked(Proxies));
+			Assert.False(Node(Proxies, "java.lang.Object").Checked);
+			Assert.False(Node(Proxies, "java.lang").Checked);
+			Gui.Click(main, "clearAllInExpProxiesMenuItem");
+			Assert.Equal(0, Checked(Proxies));
+
+			// a package checks its classes; the last class checked checks its package; a nested class checks its enclosing class
+			MouseCheck(Node(Environment, "java.lang"), true);
+			Assert.True(Node(Environment, "java.lang.Throwable").Checked);
+			MouseCheck(Node(Environment, "demo.Widget$Kind"), true);
+			Assert.True(Node(Environment, "demo.Widget").Checked);
+			foreach (string c in new[] { "Base", "Named", "Part", "WidgetException" })
+				MouseCheck(Node(Environment, "demo." + c), true);
+			Assert.True(Node(Environment, "demo").Checked);
+			// unchecking a class unchecks its package and the classes nested in it
+			MouseCheck(Node(Environment, "demo.Widget"), false);
+			Assert.False(Node(Environment, "demo.Widget$Kind").Checked);
+			Assert.False(Node(Environment, "demo").Checked);
+			Assert.True(Node(Environment, "demo.Base").Checked);
+
+			// in the exposed proxies java.lang.Object cannot be checked; checking a class checks the classes nested in it
+			MouseCheck(Node(Proxies, "java.lang.Object"), true);
+			Assert.False(Node(Proxies, "java.lang.Object").Checked);
+			MouseCheck(Node(Proxies, "java.lang"), true);
+			Assert.False(Node(Proxies, "java.lang.Object").Checked);
+			Assert.True(Node(Proxies, "java.lang.Exception").Checked);
+			MouseCheck(Node(Proxies, "demo.Widget"), true);
+			Assert.True(Node(Proxies, "demo.Widget$Kind").Checked);
+			MouseCheck(Node(Proxies, "demo"), false);
+			Assert.Equal(0, Checked(Node(Proxies, "demo").Nodes));
+		});
+	}
+
+	static int Checked(TreeView view)
+	{
+		return Checked(view.Nodes);
+	}
+
+	static int Checked(TreeNodeCollection nodes)
+	{
+		int n = 0;
+		foreach (TreeNode node in nodes)
+			n += (node.Checked ? 1 : 0) + Checked(node.Nodes);
+		return n;
+	}
+}
