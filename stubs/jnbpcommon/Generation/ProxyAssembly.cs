@@ -4,7 +4,8 @@
 // signatures of its public constructors, methods and fields, taken from the class information of the
 // ReferenceValueData. Every body throws NotImplementedException: no bridge runs behind these proxies.
 // A member whose signature uses a class that is neither proxied nor built in (primitives, java.lang.String,
-// java.lang.Object) is left out, and that class is listed in MissingClasses.
+// java.lang.Object) is left out, and that class is listed in MissingClasses. A class that cannot be passed
+// by value as chosen is reported through the ReferenceValueData and passed by reference.
 // EEClasses stays empty: the stand-in knows no class that needs an Enterprise Edition licence.
 // The proxies are always written anew (append), of the given classes only (noSupportingClasses);
 // the thread-true flags are not recorded.
@@ -57,6 +58,7 @@ namespace com.renrador.jnbproxy
 			{
 				if (!builders.ContainsKey(className))
 				{
+					refValData.javaValidate(className);
 					InternedClassInfo info = refValData.classInfo(className) ?? new InternedClassInfo();
 					infos[className] = info;
 					builders[className] = module.DefineType(proxyName(className, isJSharpCompatible), typeAttributes(info));

@@ -1,5 +1,5 @@
 // Stand-in for the product's jnbpcommon: how each proxied class is passed (by reference or by value),
-// read from the class information a project keeps for it, and the check a Java->.NET build makes of it.
+// read from the class information a project keeps for it, and the check that a build makes of it.
 using System;
 using System.Collections;
 
@@ -36,12 +36,23 @@ namespace com.renrador.jnbproxy
 		// A .NET class that cannot be passed by value as chosen is reported and set back to Reference.
 		public void dotNetValidate(string className)
 		{
+			validate(className, false);
+		}
+
+		// The same for a Java class, as the .NET->Java build (ProxyAssembly) passes it.
+		internal void javaValidate(string className)
+		{
+			validate(className, true);
+		}
+
+		private void validate(string className, bool isJava)
+		{
 			InternedClassInfo info = classInfo(className);
 			if (info == null || info.referenceOrValue == ReferenceValueOptions.Reference)
 			{
 				return;
 			}
-			string problem = valueProblem(info, className);
+			string problem = valueProblem(info, className, isJava);
 			if (problem != null)
 			{
 				report(className + " cannot be passed by value: " + problem + ". It is passed by reference.");
@@ -55,7 +66,7 @@ namespace com.renrador.jnbproxy
 			return referenceValueInfo[className] as InternedClassInfo;
 		}
 
-		private static string valueProblem(InternedClassInfo info, string className)
+		private static string valueProblem(InternedClassInfo info, string className, bool isJava)
 		{
 			if (info.isInterface)
 			{
@@ -64,7 +75,7 @@ namespace com.renrador.jnbproxy
 			switch (info.referenceOrValue)
 			{
 				case ReferenceValueOptions.Mapped:
-					return DotNetClassInfo.isMappable(className) ? null : "it is not a collection that can be mapped";
+					return (isJava ? ClassInfo.isMappable(className) : DotNetClassInfo.isMappable(className)) ? null : "it is not a collection that can be mapped";
 				case ReferenceValueOptions.ValueFields:
 					if (info.isEnum)
 					{
@@ -76,7 +87,11 @@ namespace com.renrador.jnbproxy
 					}
 					return hasInstanceFields(info) ? null : "it has no public fields or properties";
 				default:
-					return "JavaBeans apply to Java classes only";
+					if (!isJava)
+					{
+						return "JavaBeans apply to Java classes only";
+					}
+					return hasDefaultConstructor(info) ? null : "it has no public constructor without parameters";
 			}
 		}
 
