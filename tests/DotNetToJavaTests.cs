@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -9,6 +10,7 @@ using System.Threading;
 using System.Windows.Forms;
 using com.renrador.alvaDex;
 using com.renrador.jnbproxy;
+using Microsoft.Win32;
 using Xunit;
 
 // G6-G16 in a .NET->Java project: the Java classes of a small jar through MainForm and EditorPanel, with the Java side
@@ -357,6 +359,175 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 			Assert.True(Node(Proxies, "demo.Widget$Kind").Checked);
 			MouseCheck(Node(Proxies, "demo"), false);
 			Assert.Equal(0, Checked(Node(Proxies, "demo").Nodes));
+		});
+	}
+
+	[Fact]
+	public void G12_UndoAndRedoAnAdd()
+	{
+		Run(() =>
+		{
+			Load();
+			Check(Environment, "demo.Widget");
+			Gui.Click(panel, "addButton");
+			MenuItem undo = (MenuItem)Gui.Get(main, "undoMenuItem"), redo = (MenuItem)Gui.Get(main, "redoMenuItem");
+			Assert.Equal("&Undo Add", undo.Text);
+			Gui.Click(main, "undoMenuItem");
+			Assert.Equal(0, Proxies.Nodes.Count);
+			Assert.False(((MenuItem)Gui.Get(main, "buildMenuItem")).Enabled);
+			Assert.False(undo.Enabled);
+			Assert.Equal("&Redo Add", redo.Text);
+			Gui.Click(main, "redoMenuItem");
+			Assert.Equal("Widget:ClassNode", Classes(Proxies, "demo"));
+			Assert.True(((MenuItem)Gui.Get(main, "buildMenuItem")).Enabled);
+			Assert.Equal("&Undo Add", undo.Text);
+		});
+	}
+
+	[Fact]
+	public void G13_FindAndFindNext()
+	{
+		Run(() =>
+		{
+			Load();
+			Gui.Expect<FindForm>(f => { f.FindText = "widget"; Gui.Click(f, "findButton"); });
+			Gui.Click(main, "findMenuItem");
+			Assert.Same(Node(Environment, "demo.Widget"), Environment.SelectedNode);
+			Gui.Click(main, "findNextMenuItem");
+			Assert.Same(Node(Environment, "demo.Widget$Kind"), Environment.SelectedNode);
+			Gui.Click(main, "findNextMenuItem");
+			Assert.Same(Node(Environment, "demo.WidgetException"), Environment.SelectedNode);
+			Gui.ExpectMessage();
+			Gui.Click(main, "findNextMenuItem");
+			Assert.Equal("Search has returned to starting point", Gui.Seen[Gui.Seen.Count - 1]);
+			// upwards, whole word and case
+			Gui.Expect<FindForm>(f => { f.FindText = "Exception"; f.ScanDown = false; f.WholeWord = true; f.MatchCase = true; Gui.Click(f, "findButton"); });
+			Gui.Click(main, "findMenuItem");
+			Assert.Same(Node(Environment, "java.lang.Exception"), Environment.SelectedNode);
+		});
+	}
+
+	[Fact]
+	public void G14_RefreshAndTreeViewOptions()
+	{
+		Run(() =>
+		{
+			Load();
+			Gui.Click(main, "refreshMenuItem");
+			Assert.Equal(13, Environment.GetNodeCount(true));
+			Gui.Expect<TreeViewOptions>(f =>
+			{
+				((RadioButton)Gui.Get(f, "envExpandAll")).Checked = true;
+				((RadioButton)Gui.Get(f, "proHideIcons")).Checked = true;
+				Gui.Click(f, "okButton");
+			});
+			Gui.Click(main, "treeViewMenuItem");
+			Assert.True(Node(Environment, "demo").IsExpanded && Node(Environment, "java.lang").IsExpanded);
+			Assert.NotNull(Environment.ImageList);
+			Assert.Null(Proxies.ImageList);
+			// kept for the next time
+			Gui.Expect<TreeViewOptions>(f =>
+			{
+				Assert.True(((RadioButton)Gui.Get(f, "envExpandAll")).Checked && ((RadioButton)Gui.Get(f, "proHideIcons")).Checked);
+				((RadioButton)Gui.Get(f, "envCollapseAll")).Checked = true;
+				((RadioButton)Gui.Get(f, "proShowIcons")).Checked = true;
+				Gui.Click(f, "okButton");
+			});
+			Gui.Click(main, "treeViewMenuItem");
+			Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\RenraDor\RenraDorPro\V4.1\TreeViewOptions", false);
+			Assert.False(Node(Environment, "demo").IsExpanded);
+			Assert.NotNull(Proxies.ImageList);
+		});
+	}
+
+	// right-clicks a class of the exposed proxies and picks an item of the menu that opens (Mono's menu loop runs no timers)
+	void RightClick(string className, string item, Action<ContextMenu> atMenu = null)
+	{
+		TreeNode node = Node(Proxies, className);
+		node.Parent.Expand();
+		ContextMenu menu = (ContextMenu)Gui.Get(panel, "referenceValueMenu");
+		bool picked = false;
+		panel.BeginInvoke((Action)(() =>
+		{
+			if (atMenu != null) atMenu(menu);
+			Gui.Call(menu, "Hide");
+			((MenuItem)Gui.Get(panel, item)).PerformClick();
+			picked = true;
+		}));
+		Gui.Call(Proxies, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, node.Bounds.X + 2, node.Bounds.Y + 2, 0));
+		Assert.True(picked);
+	}
+
+	InternedClassInfo Info(string className)
+	{
+		return (InternedClassInfo)Node(Proxies, className).Tag;
+	}
+
+	[Fact]
+	public void G15_PassByReferenceOrValue()
+	{
+		Run(() =>
+		{
+			Load();
+			Check(Environment, "demo.Widget", "demo.Base", "demo.Named");
+			Gui.Click(panel, "addButton");
+			Gui.Expect<ReferenceValueForm>(f =>
+			{
+				foreach (ListViewItem i in ((ListView)Gui.Get(f, "classListView")).Items)
+					i.Selected = i.Text == "demo.Widget";
+				Assert.False(((Button)Gui.Get(f, "byValueMappedButton")).Enabled);
+				Gui.Click(f, "byValueJavaBeansButton");
+				Gui.Click(f, "okButton");
+			});
+			Gui.Click(main, "referenceValueMenuItem");
+			Assert.Equal(ReferenceValueOptions.MarshalByValueJavaBeans, Info("demo.Widget").referenceOrValue);
+			Assert.Equal(Color.Red, Node(Proxies, "demo.Widget").ForeColor);
+			Assert.EndsWith("*", main.Text);
+			RightClick("demo.Base", "ValueFieldsMenuItem", m =>
+			{
+				Assert.True(m.MenuItems[0].Checked);
+				Assert.False(m.MenuItems[3].Enabled);
+				Assert.False(m.MenuItems[5].Checked);
+			});
+			Assert.Equal(ReferenceValueOptions.MarshalByValueFields, Info("demo.Base").referenceOrValue);
+			Assert.Equal(Color.Blue, Node(Proxies, "demo.Base").ForeColor);
+			RightClick("demo.Base", "threadTrueMenuItem", m => Assert.True(m.MenuItems[1].Checked));
+			Assert.True(Info("demo.Base").isThreadTrue);
+			Assert.False(Info("demo.Widget").isThreadTrue);
+		});
+	}
+
+	[Fact]
+	public void G16_BuildWritesTheProxyDllAndReportsMissingClassesAndValueProblems()
+	{
+		Run(() =>
+		{
+			Load();
+			Check(Environment, "demo.Widget", "demo.Base", "demo.Named");
+			Gui.Click(panel, "addButton");
+			RightClick("demo.Named", "ValueFieldsMenuItem");
+			string dll = Path.Combine(jar.Dir, "proxies" + Guid.NewGuid().ToString("N") + ".dll"), missing = null, report = null;
+			ExpectFileDialog(dll);
+			Gui.Expect<MissingClassesForm>(f => { missing = ((TextBox)Gui.Get(f, "missingClassesBox")).Text; Gui.Click(f, "okButton"); });
+			Gui.Expect<RefValReportForm>(f => { report = ((TextBox)Gui.Get(f, "reportTextBox")).Text; Gui.Click(f, "okButton"); });
+			Gui.Click(main, "buildMenuItem");
+			WaitForThread("buildThread");
+			Assert.Contains("BUILD COMPLETED", Output);
+			// Widget's part() and check(Part) use demo.Part, and Object's getClass() java.lang.Class: not among the proxies
+			Assert.Equal("demo.Part\r\njava.lang.Class\r\n", missing);
+			Assert.Contains("demo.Named cannot be passed by value: it is an interface", report);
+			Assert.Equal(ReferenceValueOptions.Reference, Info("demo.Named").referenceOrValue);
+			Assembly proxies = Assembly.Load(File.ReadAllBytes(dll));
+			Type widget = proxies.GetType("demo.Widget", true);
+			Assert.Equal("demo.Base", widget.BaseType.FullName);
+			Assert.Equal(proxies.GetType("demo.Named"), widget.GetInterfaces()[0]);
+			Assert.True(widget.GetInterfaces()[0].IsInterface);
+			FieldInfo limit = widget.GetField("LIMIT");
+			Assert.True(limit.IsStatic && limit.FieldType == typeof(int));
+			Assert.Equal(typeof(string), widget.GetMethod("name").ReturnType);
+			Assert.Null(widget.GetMethod("part"));
+			Assert.NotNull(widget.GetConstructor(Type.EmptyTypes));
+			Assert.NotNull(proxies.GetType("demo.Base").GetField("id"));
 		});
 	}
 
