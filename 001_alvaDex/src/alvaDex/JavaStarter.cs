@@ -42,7 +42,8 @@ namespace com.renrador.alvaDex
 		}
 
 		/// <summary>
-		/// Makes sure the Java side is up and answering; false, with the reason in the output pane, when it is not.
+		/// Makes sure the Java side that it starts is up and answering; false, with the reason in the output pane, when it is not.
+		/// A Java side that the user starts is not waited for: when it does not answer, EditorPanel asks whether it was started.
 		/// </summary>
 		public bool checkJavaStart(ProjectDocument project, EditorPanel panel)
 		{
@@ -51,18 +52,18 @@ namespace com.renrador.alvaDex
 			{
 				return false;
 			}
-			if (options.Protocol == JavaScheme.SharedMemory)
+			if (options.Protocol == JavaScheme.SharedMemory || !options.StartJavaAutomatically)
 			{
-				return true;		// the Java side runs inside the remoting layer
+				return true;		// the Java side runs inside the remoting layer, or the user runs it
 			}
-			if (options.StartJavaAutomatically && (javaSide == null || javaSide.HasExited))
+			if (javaSide == null || javaSide.HasExited)
 			{
 				if (!start(project, options))
 				{
 					return false;
 				}
 			}
-			string host = options.StartJavaAutomatically ? "127.0.0.1" : options.RemoteHost;
+			string host = "127.0.0.1";
 			DateTime deadline = DateTime.Now.AddMilliseconds(ANSWERTIMEOUT);
 			while (!answers(host, options.RemotePort))
 			{
