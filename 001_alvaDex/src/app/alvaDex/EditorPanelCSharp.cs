@@ -2985,6 +2985,7 @@ namespace com.renrador.alvaDex
 				}
 				finally
 				{
+					stopThreads = false;
 					if (isHandleCreated)
 					{
 						Invoke(resetProgressBarAndRefresh);
