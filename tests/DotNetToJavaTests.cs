@@ -49,7 +49,7 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 			File.WriteAllText(Path.Combine(dir, name + ".java"), "package demo;\n" + body + "\n");
 		}
 
-		static void Tool(string tool, string args)
+		internal static void Tool(string tool, string args)
 		{
 			using (Process p = Process.Start(new ProcessStartInfo("/bin/sh", "-c '" + tool + " " + args + "'") { UseShellExecute = false }))
 			{
@@ -76,11 +76,12 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 	}
 
 	// MainForm behind the licence check, answering the launch dialog with a new .NET->Java project
-	void Run(Action body)
+	void Run(Action body, Action setUp = null)
 	{
 		Gui.Seen.Clear();
 		Gui.PassLicenceGate();
 		Gui.SetJavaOptions("binary", jar.Port);
+		if (setUp != null) setUp();
 		// remoting is configured once per process: as at a fresh start
 		typeof(BELTATRARemotingConfiguration).GetField("configuration", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Gui.Run(() =>
@@ -130,15 +131,16 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 		Gui.Click(main, "editClasspathMenuItem");
 	}
 
-	// Mono's file dialogs: the file name typed in and Open/Save clicked, once the folder is listed
+	// Mono's file dialogs: the user goes to the file's folder (the last one may be gone), types its name and clicks Open/Save
 	static void ExpectFileDialog(string file)
 	{
 		Gui.Expect<Form>(d =>
 		{
 			object dialog = Gui.Get(d, "owner"), vfs = Gui.Get(dialog, "vfs");
-			Thread lister = (Thread)Gui.Get(vfs, "worker");
-			if (lister != null) lister.Join();
-			((ComboBox)Gui.Get(dialog, "fileNameComboBox")).Text = file;
+			Gui.Call(Gui.Get(dialog, "mwfFileView"), "ChangeDirectory", null, Path.GetDirectoryName(file));
+			for (Thread lister; (lister = (Thread)Gui.Get(vfs, "worker")) != null && lister.IsAlive; Thread.Sleep(10))
+				Application.DoEvents();
+			((ComboBox)Gui.Get(dialog, "fileNameComboBox")).Text = Path.GetFileName(file);
 			Gui.Call(dialog, "OnClickOpenSaveButton", null, EventArgs.Empty);
 		});
 	}
@@ -188,8 +190,14 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 		AddClasses("demo.Widget", "demo.Widget$Kind", "demo.Part", "demo.WidgetException");
 	}
 
-	// Add Classes from Classpath: ClassListForm with the classes ("name" or "name+" with supporting classes)
+	// Add Classes from Classpath: ClassListForm with the classes ("name" or "name+" with supporting classes),
+	// then the dialogs that expectAfter expects
 	void AddClasses(params string[] classes)
+	{
+		AddClasses(null, classes);
+	}
+
+	void AddClasses(Action expectAfter, params string[] classes)
 	{
 		Gui.Expect<ClassListForm>(f =>
 		{
@@ -203,9 +211,18 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 		});
 		if (Array.Exists(classes, c => c.EndsWith("+")))
 			Gui.Expect<LongOperation>(f => Gui.Click(f, "yesButton"));
+		if (expectAfter != null)
+			expectAfter();
 		Gui.Click(main, "addClassesFromClasspathMenuItem");
 		WaitForThread("addFromClasspathThread");
 	}
+
+	static void JavaOption(string name, string value)
+	{
+		Registry.SetValue(@"HKEY_CURRENT_USER\SOFTWARE\RenraDor\RenraDorPro\V4.1\JavaOptions", name, value);
+	}
+
+	string Last { get { return Gui.Seen[Gui.Seen.Count - 1]; } }
 
 	[Fact]
 	public void G6_EditedClasspathRestartsTheJavaSideWithIt()
@@ -528,6 +545,126 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 			Assert.Null(widget.GetMethod("part"));
 			Assert.NotNull(widget.GetConstructor(Type.EmptyTypes));
 			Assert.NotNull(proxies.GetType("demo.Base").GetField("id"));
+		});
+	}
+
+	class Express : com.renrador.jnbproxy.proxym.ProxyManager
+	{
+		public override bool isExpress() { return true; }
+	}
+
+	[Fact]
+	public void G16_AnExpressLicenceBuildsTenProxiesAtMost()
+	{
+		Run(() =>
+		{
+			Load();
+			AddClasses("java.lang.Runnable");
+			Gui.Click(main, "checkAllInEnvMenuItem");
+			Gui.Click(panel, "addButton");
+			string dll = Path.Combine(jar.Dir, "express.dll");
+			ExpectFileDialog(dll);
+			Gui.ExpectMessage();
+			Gui.Click(main, "buildMenuItem");
+			WaitForThread("buildThread");
+			Assert.Equal("You are trying to generate 11 proxies, but an Express license only allows generation of 10 proxies.\nPlease reduce the number of proxies to be generated and try again.", Last);
+			Assert.Equal(0, new FileInfo(dll).Length);
+		}, () => typeof(com.renrador.jnbproxy.proxym.ProxyMFactory).GetField("manager", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Express()));
+		Gui.PassLicenceGate();
+	}
+
+	[Fact]
+	public void G16_StopEndsARunningBuild()
+	{
+		Run(() =>
+		{
+			Load();
+			Check(Environment, "demo.Widget", "demo.Base", "demo.Named");
+			Gui.Click(panel, "addButton");
+			// the Java side has ended; the one that the build starts takes a while
+			JavaStarter.Instance.killJavaSide();
+			string slowJava = Path.Combine(jar.Dir, "slowjava");
+			File.WriteAllText(slowJava, "#!/bin/sh\nsleep 3\nexec java \"$@\"\n");
+			Jar.Tool("chmod", "+x " + slowJava);
+			JavaOption("javaExe", slowJava);
+			string dll = Path.Combine(jar.Dir, "stopped.dll");
+			ExpectFileDialog(dll);
+			Gui.Click(main, "buildMenuItem");
+			Thread build = (Thread)Gui.Get(panel, "buildThread");
+			ToolBarButton stop = (ToolBarButton)Gui.Get(main, "stopButton");
+			WaitFor(() => stop.Enabled);
+			Gui.ExpectMessage(DialogResult.Yes);
+			Gui.Call(main, "toolbar1_ButtonClick", Gui.Get(main, "toolbar1"), new ToolBarButtonClickEventArgs(stop));
+			WaitFor(() => !build.IsAlive, 2);
+			Application.DoEvents();
+			Assert.Equal("Do you really want to terminate the current action?", Last);
+			Assert.False(stop.Enabled);
+			Assert.True(((MenuItem)Gui.Get(main, "projectMenu")).Enabled);
+			Assert.Equal(0, new FileInfo(dll).Length);
+			// the next operation runs to its end
+			AddClasses("java.lang.Runnable");
+			Assert.NotNull(Node(Environment, "java.lang.Runnable"));
+			Assert.DoesNotContain("Generating proxies", Output);
+		});
+	}
+
+	[Fact]
+	public void Errors_TheJavaSideIsNotRunning()
+	{
+		Run(() =>
+		{
+			// started by hand: not yet
+			EditClasspath(jar.JarFile);
+			AddClasses(() => Gui.ExpectMessage(), "demo.Widget");
+			Assert.Equal("Unable to contact Java subsystem.  Did you remember to start it?", Last);
+			// started automatically: the Java executable cannot be started
+			JavaOption("startJavaAutomatically", "True");
+			JavaOption("javaExe", jar.NotAJar);
+			AddClasses(() => Gui.ExpectMessage(), "demo.Widget");
+			Assert.Equal("Unable to connect to Java side.  Please correct the problem and restart BELTATRAProxy.  See output window for more information.", Last);
+			Assert.Contains("The Java side could not be started (" + jar.NotAJar + ")", Output);
+			Assert.Null(Node(Environment, "demo"));
+		}, () => JavaOption("startJavaAutomatically", "False"));
+	}
+
+	[Fact]
+	public void Errors_JarsAndClassesThatCannotBeLoaded()
+	{
+		Run(() =>
+		{
+			ExpectFileDialog(jar.JarFile);
+			Gui.ExpectMessage();
+			Gui.Click(main, "addClassesFromJarFileMenuItem");
+			WaitForThread("jarLoaderThread");
+			Assert.Equal("The JAR file is not in the classpath.  Please add it and start again.", Last);
+			EditClasspath(jar.JarFile);
+			ExpectFileDialog(jar.NotAJar);
+			Gui.ExpectMessage();
+			Gui.Click(main, "addClassesFromJarFileMenuItem");
+			WaitForThread("jarLoaderThread");
+			Assert.StartsWith("A problem was encountered in loading the jar file.  It may be due to the jar file, or one of its class files, being corrupted: ", Last);
+			string missing = null;
+			AddClasses(() => Gui.Expect<MissingClassesForm>(f => { missing = ((TextBox)Gui.Get(f, "missingClassesBox")).Text; Gui.Click(f, "okButton"); }), "demo.Missing", "demo.Part");
+			Assert.Equal("demo.Missing\r\n", missing);
+			Assert.Contains("The class demo.Missing was not found.", Output);
+			Assert.Equal("Part:ClassNode", Classes(Environment, "demo"));
+		});
+	}
+
+	[Fact]
+	public void Errors_ABuildPathThatCannotBeWritten()
+	{
+		Run(() =>
+		{
+			Load();
+			Check(Environment, "demo.Base");
+			Gui.Click(panel, "addButton");
+			ExpectFileDialog("/sys/proxies.dll");
+			Gui.ExpectMessage();
+			Gui.Expect<Form>(d => d.DialogResult = DialogResult.Cancel);
+			Gui.Click(main, "buildMenuItem");
+			Assert.Equal("Sorry, you either cannot write to the specified file, or cannot write to the folder in which the file is located.", Gui.Seen[Gui.Seen.Count - 2]);
+			Assert.Null(Gui.Get(panel, "buildThread"));
 		});
 	}
 
