@@ -84,8 +84,6 @@ static class Gui
 
 	static void answerDialogs()
 	{
-		// a dialog shown again (Mono's file dialogs keep their form) is answered again
-		answered.RemoveWhere(f => !f.Visible);
 		foreach (Form f in new ArrayList(Application.OpenForms))
 		{
 			if (!f.Modal || !f.Visible || answered.Contains(f))
