@@ -10,6 +10,7 @@ using System.Threading;
 using System.Windows.Forms;
 using com.renrador.alvaDex;
 using com.renrador.jnbproxy;
+using com.renrador.jnbproxy.proxym;
 using Microsoft.Win32;
 using Xunit;
 
@@ -75,33 +76,55 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 		this.jar = jar;
 	}
 
-	// MainForm behind the licence check, answering the launch dialog with a new .NET->Java project
-	void Run(Action body, Action setUp = null)
+	const BindingFlags Static = BindingFlags.NonPublic | BindingFlags.Static;
+	static readonly FieldInfo gate = typeof(ProxyMFactory).GetField("manager", Static);
+	static readonly FieldInfo remoting = typeof(BELTATRARemotingConfiguration).GetField("configuration", Static);
+	const string Options = @"SOFTWARE\RenraDor\RenraDorPro\V4.1\JavaOptions";
+
+	// MainForm behind the licence check, answering the launch dialog with a new .NET->Java project; afterwards
+	// the Java options and the licence gate as they were, and remoting not configured (as in a new process)
+	void Run(Action body, ProxyManager licence = null, Action setUp = null)
 	{
+		object savedGate = gate.GetValue(null);
+		Dictionary<string, object> saved = new Dictionary<string, object>();
+		using (RegistryKey key = Registry.CurrentUser.CreateSubKey(Options))
+			foreach (string name in key.GetValueNames())
+				saved[name] = key.GetValue(name);
 		Gui.Seen.Clear();
-		Gui.PassLicenceGate();
+		gate.SetValue(null, licence ?? new ProxyManager());
 		Gui.SetJavaOptions("binary", jar.Port);
 		if (setUp != null) setUp();
-		// remoting is configured once per process: as at a fresh start
-		typeof(BELTATRARemotingConfiguration).GetField("configuration", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		Gui.Run(() =>
+		remoting.SetValue(null, null);
+		try
 		{
-			Gui.Expect<LaunchForm>(f => { ((RadioButton)Gui.Get(f, "newNetJavaRadioButton1")).Checked = true; Gui.Click(f, "okButton"); });
-			try
+			Gui.Run(() =>
 			{
-				using (main = new MainForm())
+				Gui.Expect<LaunchForm>(f => { ((RadioButton)Gui.Get(f, "newNetJavaRadioButton1")).Checked = true; Gui.Click(f, "okButton"); });
+				try
 				{
-					main.Show();
-					panel = (EditorPanel)Gui.Get(main, "editorPanel");
-					StandardIO.Out = TextWriter.Synchronized(output);
-					body();
+					using (main = new MainForm())
+					{
+						main.Show();
+						panel = (EditorPanel)Gui.Get(main, "editorPanel");
+						StandardIO.Out = TextWriter.Synchronized(output);
+						body();
+					}
 				}
-			}
-			finally
-			{
-				JavaStarter.Instance.killJavaSide();
-			}
-		});
+				finally
+				{
+					JavaStarter.Instance.killJavaSide();
+				}
+			});
+		}
+		finally
+		{
+			gate.SetValue(null, savedGate);
+			remoting.SetValue(null, null);
+			Registry.CurrentUser.DeleteSubKey(Options, false);
+			using (RegistryKey key = Registry.CurrentUser.CreateSubKey(Options))
+				foreach (KeyValuePair<string, object> value in saved)
+					key.SetValue(value.Key, value.Value);
+		}
 	}
 
 	string Output { get { return output.ToString(); } }
@@ -548,7 +571,7 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 		});
 	}
 
-	class Express : com.renrador.jnbproxy.proxym.ProxyManager
+	class Express : ProxyManager
 	{
 		public override bool isExpress() { return true; }
 	}
@@ -569,8 +592,7 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 			WaitForThread("buildThread");
 			Assert.Equal("You are trying to generate 11 proxies, but an Express license only allows generation of 10 proxies.\nPlease reduce the number of proxies to be generated and try again.", Last);
 			Assert.Equal(0, new FileInfo(dll).Length);
-		}, () => typeof(com.renrador.jnbproxy.proxym.ProxyMFactory).GetField("manager", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Express()));
-		Gui.PassLicenceGate();
+		}, new Express());
 	}
 
 	[Fact]
@@ -594,7 +616,7 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 			ToolBarButton stop = (ToolBarButton)Gui.Get(main, "stopButton");
 			WaitFor(() => stop.Enabled);
 			Gui.ExpectMessage(DialogResult.Yes);
-			Gui.Call(main, "toolbar1_ButtonClick", Gui.Get(main, "toolbar1"), new ToolBarButtonClickEventArgs(stop));
+			Gui.Call(Gui.Get(main, "toolbar1"), "OnButtonClick", new ToolBarButtonClickEventArgs(stop));
 			WaitFor(() => !build.IsAlive, 2);
 			Application.DoEvents();
 			Assert.Equal("Do you really want to terminate the current action?", Last);
@@ -624,7 +646,7 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 			Assert.Equal("Unable to connect to Java side.  Please correct the problem and restart BELTATRAProxy.  See output window for more information.", Last);
 			Assert.Contains("The Java side could not be started (" + jar.NotAJar + ")", Output);
 			Assert.Null(Node(Environment, "demo"));
-		}, () => JavaOption("startJavaAutomatically", "False"));
+		}, setUp: () => JavaOption("startJavaAutomatically", "False"));
 	}
 
 	[Fact]
