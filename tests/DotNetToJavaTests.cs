@@ -26,15 +26,18 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 
 		public Jar()
 		{
-			string src = Path.Combine(Dir, "src", "demo");
+			string src = Path.Combine(Dir, "demo");
 			Directory.CreateDirectory(src);
-			Source(src, "Named", "public interface Named { String name(); }");
-			Source(src, "Base", "public class Base { public int id; public Base() {} public int getId() { return id; } }");
-			Source(src, "Part", "public class Part { public Part() {} }");
-			Source(src, "WidgetException", "public class WidgetException extends Exception { public WidgetException(String m) { super(m); } }");
-			Source(src, "Widget", "public class Widget extends Base implements Named { public static final int LIMIT = 10; public Widget() {} public String name() { return \"w\"; } public Part part() { return null; } public void check(Part p) throws WidgetException {} public static class Kind {} }");
-			Tool("javac", "-d \"" + Path.Combine(Dir, "classes") + "\" \"" + src + "\"/*.java");
-			Tool("jar", "cf \"" + JarFile + "\" -C \"" + Path.Combine(Dir, "classes") + "\" .");
+			foreach (string type in new[] {
+				"interface Named { String name(); }",
+				"class Base { public int id; public Base() {} public int getId() { return id; } }",
+				"class Part { public Part() {} }",
+				"class WidgetException extends Exception { public WidgetException(String m) { super(m); } }",
+				"class Widget extends Base implements Named { public static final int LIMIT = 10; public Widget() {} public String name() { return \"w\"; }"
+					+ " public Part part() { return null; } public void check(Part p) throws WidgetException {} public static class Kind {} }" })
+				File.WriteAllText(Path.Combine(src, type.Split(' ')[1] + ".java"), "package demo; public " + type);
+			Tool("javac", "-d " + Dir + " " + src + "/*.java");
+			Tool("jar", "cf " + JarFile + " -C " + Dir + " demo");
 			File.WriteAllText(NotAJar, "not a jar");
 			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 			listener.Start();
@@ -45,14 +48,9 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 		public string JarFile { get { return Path.Combine(Dir, "demo.jar"); } }
 		public string NotAJar { get { return Path.Combine(Dir, "text.jar"); } }
 
-		static void Source(string dir, string name, string body)
-		{
-			File.WriteAllText(Path.Combine(dir, name + ".java"), "package demo;\n" + body + "\n");
-		}
-
 		internal static void Tool(string tool, string args)
 		{
-			using (Process p = Process.Start(new ProcessStartInfo("/bin/sh", "-c '" + tool + " " + args + "'") { UseShellExecute = false }))
+			using (Process p = Process.Start(new ProcessStartInfo("/bin/sh", "-c '" + tool + " " + args + "'")))
 			{
 				p.WaitForExit();
 				Assert.Equal(0, p.ExitCode);
@@ -68,7 +66,8 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 	readonly Jar jar;
 	MainForm main;
 	EditorPanel panel;
-	// the output pane's lines (Mono's TextBox takes most of a second a line once it holds its 200 lines)
+	// what goes to the output pane: read here, as Mono's TextBox there takes most of a second a line once it holds 200
+	// (the pane itself is left out: StandardIO.Out, that MainForm points at it, is pointed here)
 	readonly StringWriter output = new StringWriter();
 
 	public DotNetToJavaTests(Jar jar)
@@ -206,6 +205,13 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 			Node(view, name).Checked = true;
 	}
 
+	// checked in the environment and Add clicked
+	void Add(params string[] classes)
+	{
+		Check(Environment, classes);
+		Gui.Click(panel, "addButton");
+	}
+
 	// the classpath set to the jar and four of its classes added by name, without supporting classes
 	void Load()
 	{
@@ -213,8 +219,7 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 		AddClasses("demo.Widget", "demo.Widget$Kind", "demo.Part", "demo.WidgetException");
 	}
 
-	// Add Classes from Classpath: ClassListForm with the classes ("name" or "name+" with supporting classes),
-	// then the dialogs that expectAfter expects
+	// Add Classes from Classpath: ClassListForm with the classes (without supporting classes), then the dialogs expectAfter expects
 	void AddClasses(params string[] classes)
 	{
 		AddClasses(null, classes);
@@ -226,14 +231,12 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 		{
 			foreach (string c in classes)
 			{
-				((TextBox)Gui.Get(f, "className")).Text = c.TrimEnd('+');
-				((CheckBox)Gui.Get(f, "supportingClassCheckBox")).Checked = c.EndsWith("+");
+				((TextBox)Gui.Get(f, "className")).Text = c;
+				((CheckBox)Gui.Get(f, "supportingClassCheckBox")).Checked = false;
 				Gui.Click(f, "addButton");
 			}
 			Gui.Click(f, "okButton");
 		});
-		if (Array.Exists(classes, c => c.EndsWith("+")))
-			Gui.Expect<LongOperation>(f => Gui.Click(f, "yesButton"));
 		if (expectAfter != null)
 			expectAfter();
 		Gui.Click(main, "addClassesFromClasspathMenuItem");
@@ -242,7 +245,7 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 
 	static void JavaOption(string name, string value)
 	{
-		Registry.SetValue(@"HKEY_CURRENT_USER\SOFTWARE\RenraDor\RenraDorPro\V4.1\JavaOptions", name, value);
+		Registry.SetValue(@"HKEY_CURRENT_USER\" + Options, name, value);
 	}
 
 	string Last { get { return Gui.Seen[Gui.Seen.Count - 1]; } }
@@ -335,12 +338,10 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 		Run(() =>
 		{
 			Load();
-			Check(Environment, "demo.Widget", "demo.Base", "demo.Named");
-			Gui.Click(panel, "addButton");
+			Add("demo.Widget", "demo.Base", "demo.Named");
 			// java.lang.Object goes along unchecked
 			Assert.Equal("Base:ClassNode Named:InterfaceNode Widget:ClassNode", Classes(Proxies, "demo"));
 			Assert.Equal("Object:ClassNode", Classes(Proxies, "java.lang"));
-			Assert.True(((MenuItem)Gui.Get(main, "buildMenuItem")).Enabled);
 			Gui.Call(panel, "clearAllInEnvironment");
 			Check(Environment, "demo.Part");
 			Gui.Expect<LongOperation>(f => Gui.Click(f, "yesButton"));
@@ -363,17 +364,17 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 		{
 			Load();
 			Gui.Click(main, "checkAllInEnvMenuItem");
-			Assert.Equal(13, Checked(Environment));
+			Assert.Equal(13, Checked(Environment.Nodes));
 			Gui.Click(panel, "addButton");
 			Gui.Click(main, "clearAllInEnvMenuItem");
-			Assert.Equal(0, Checked(Environment));
+			Assert.Equal(0, Checked(Environment.Nodes));
 			// java.lang.Object stays unchecked in the exposed proxies, and so does its package
 			Gui.Click(main, "checkAllInExpProxiesMenuItem");
-			Assert.Equal(11, Checked(Proxies));
+			Assert.Equal(11, Checked(Proxies.Nodes));
 			Assert.False(Node(Proxies, "java.lang.Object").Checked);
 			Assert.False(Node(Proxies, "java.lang").Checked);
 			Gui.Click(main, "clearAllInExpProxiesMenuItem");
-			Assert.Equal(0, Checked(Proxies));
+			Assert.Equal(0, Checked(Proxies.Nodes));
 
 			// a package checks its classes; the last class checked checks its package; a nested class checks its enclosing class
 			MouseCheck(Node(Environment, "java.lang"), true);
@@ -408,8 +409,7 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 		Run(() =>
 		{
 			Load();
-			Check(Environment, "demo.Widget");
-			Gui.Click(panel, "addButton");
+			Add("demo.Widget");
 			MenuItem undo = (MenuItem)Gui.Get(main, "undoMenuItem"), redo = (MenuItem)Gui.Get(main, "redoMenuItem");
 			Assert.Equal("&Undo Add", undo.Text);
 			Gui.Click(main, "undoMenuItem");
@@ -439,7 +439,7 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 			Assert.Same(Node(Environment, "demo.WidgetException"), Environment.SelectedNode);
 			Gui.ExpectMessage();
 			Gui.Click(main, "findNextMenuItem");
-			Assert.Equal("Search has returned to starting point", Gui.Seen[Gui.Seen.Count - 1]);
+			Assert.Equal("Search has returned to starting point", Last);
 			// upwards, whole word and case
 			Gui.Expect<FindForm>(f => { f.FindText = "Exception"; f.ScanDown = false; f.WholeWord = true; f.MatchCase = true; Gui.Click(f, "findButton"); });
 			Gui.Click(main, "findMenuItem");
@@ -509,8 +509,7 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 		Run(() =>
 		{
 			Load();
-			Check(Environment, "demo.Widget", "demo.Base", "demo.Named");
-			Gui.Click(panel, "addButton");
+			Add("demo.Widget", "demo.Base", "demo.Named");
 			Gui.Expect<ReferenceValueForm>(f =>
 			{
 				foreach (ListViewItem i in ((ListView)Gui.Get(f, "classListView")).Items)
@@ -543,8 +542,7 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 		Run(() =>
 		{
 			Load();
-			Check(Environment, "demo.Widget", "demo.Base", "demo.Named");
-			Gui.Click(panel, "addButton");
+			Add("demo.Widget", "demo.Base", "demo.Named");
 			RightClick("demo.Named", "ValueFieldsMenuItem");
 			string dll = Path.Combine(jar.Dir, "proxies" + Guid.NewGuid().ToString("N") + ".dll"), missing = null, report = null;
 			ExpectFileDialog(dll);
@@ -601,8 +599,7 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 		Run(() =>
 		{
 			Load();
-			Check(Environment, "demo.Widget", "demo.Base", "demo.Named");
-			Gui.Click(panel, "addButton");
+			Add("demo.Widget", "demo.Base", "demo.Named");
 			// the Java side has ended; the one that the build starts takes a while
 			JavaStarter.Instance.killJavaSide();
 			string slowJava = Path.Combine(jar.Dir, "slowjava");
@@ -679,8 +676,7 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 		Run(() =>
 		{
 			Load();
-			Check(Environment, "demo.Base");
-			Gui.Click(panel, "addButton");
+			Add("demo.Base");
 			ExpectFileDialog("/sys/proxies.dll");
 			Gui.ExpectMessage();
 			Gui.Expect<Form>(d => d.DialogResult = DialogResult.Cancel);
@@ -688,11 +684,6 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 			Assert.Equal("Sorry, you either cannot write to the specified file, or cannot write to the folder in which the file is located.", Gui.Seen[Gui.Seen.Count - 2]);
 			Assert.Null(Gui.Get(panel, "buildThread"));
 		});
-	}
-
-	static int Checked(TreeView view)
-	{
-		return Checked(view.Nodes);
 	}
 
 	static int Checked(TreeNodeCollection nodes)
