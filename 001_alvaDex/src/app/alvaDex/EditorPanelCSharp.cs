@@ -2986,6 +2986,7 @@ namespace com.renrador.alvaDex
 				}
 				finally
 				{
+					stopThreads = false;
 					if (isHandleCreated)
 					{
 						Invoke(resetProgressBarAndRefresh);
