@@ -39,6 +39,13 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 			Tool("javac", "-d " + Dir + " " + src + "/*.java");
 			Tool("jar", "cf " + JarFile + " -C " + Dir + " demo");
 			File.WriteAllText(NotAJar, "not a jar");
+			// broken.jar: demo.jar and a class that uses a class left out of it
+			File.WriteAllText(Path.Combine(Dir, "Ghost.java"), "package demo; public class Ghost {}");
+			File.WriteAllText(Path.Combine(Dir, "Order.java"), "package demo; public class Order { public Ghost ghost() { return null; } }");
+			Tool("javac", "-d " + Dir + "/o " + Dir + "/Order.java " + Dir + "/Ghost.java");
+			File.Delete(Path.Combine(Dir, "o/demo/Ghost.class"));
+			File.Copy(JarFile, BrokenJar);
+			Tool("jar", "uf " + BrokenJar + " -C " + Dir + "/o demo");
 			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 			listener.Start();
 			Port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -47,6 +54,7 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 
 		public string JarFile { get { return Path.Combine(Dir, "demo.jar"); } }
 		public string NotAJar { get { return Path.Combine(Dir, "text.jar"); } }
+		public string BrokenJar { get { return Path.Combine(Dir, "broken.jar"); } }
 
 		internal static void Tool(string tool, string args)
 		{
@@ -651,22 +659,31 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 	{
 		Run(() =>
 		{
-			ExpectFileDialog(jar.JarFile);
+			ExpectFileDialog(jar.BrokenJar);
 			Gui.ExpectMessage();
 			Gui.Click(main, "addClassesFromJarFileMenuItem");
 			WaitForThread("jarLoaderThread");
 			Assert.Equal("The JAR file is not in the classpath.  Please add it and start again.", Last);
-			EditClasspath(jar.JarFile);
+			EditClasspath(jar.BrokenJar);
 			ExpectFileDialog(jar.NotAJar);
 			Gui.ExpectMessage();
 			Gui.Click(main, "addClassesFromJarFileMenuItem");
 			WaitForThread("jarLoaderThread");
 			Assert.StartsWith("A problem was encountered in loading the jar file.  It may be due to the jar file, or one of its class files, being corrupted: ", Last);
+			// an unknown name and a class whose dependency is left out of the jar are reported, the good class added
 			string missing = null;
-			AddClasses(() => Gui.Expect<MissingClassesForm>(f => { missing = ((TextBox)Gui.Get(f, "missingClassesBox")).Text; Gui.Click(f, "okButton"); }), "demo.Missing", "demo.Part");
-			Assert.Equal("demo.Missing\r\n", missing);
+			AddClasses(() => Gui.Expect<MissingClassesForm>(f => { missing = ((TextBox)Gui.Get(f, "missingClassesBox")).Text; Gui.Click(f, "okButton"); }), "demo.Missing", "demo.Order", "demo.Part");
+			Assert.Equal("demo.Missing\r\ndemo.Ghost\r\n", missing);
 			Assert.Contains("The class demo.Missing was not found.", Output);
+			Assert.Contains("The class demo/Ghost was not found.", Output);
 			Assert.Equal("Part:ClassNode", Classes(Environment, "demo"));
+			// adding the jar file goes on past that class
+			ExpectFileDialog(jar.BrokenJar);
+			Gui.Expect<MissingClassesForm>(f => { missing = ((TextBox)Gui.Get(f, "missingClassesBox")).Text; Gui.Click(f, "okButton"); });
+			Gui.Click(main, "addClassesFromJarFileMenuItem");
+			WaitForThread("jarLoaderThread");
+			Assert.Equal("demo.Ghost\r\n", missing);
+			Assert.Equal("Base:ClassNode Named:InterfaceNode Part:ClassNode Widget:ClassNode Widget$Kind:ClassNode WidgetException:ExceptionNode", Classes(Environment, "demo"));
 		});
 	}
 

@@ -1681,6 +1681,20 @@ namespace com.renrador.alvaDex
 			return res;
 		}
 
+		// what the delegate throws comes out of Invoke itself, as on .NET Framework (Mono's Control.Invoke wraps it)
+		public new object Invoke(Delegate method, params object[] args)
+		{
+			try
+			{
+				return base.Invoke(method, args);
+			}
+			catch (System.Reflection.TargetInvocationException e)
+			{
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				throw;
+			}
+		}
+
 		private ArrayList copyDistilledTreeNodes(TreeNodeCollection nodes)
 		{
 			ArrayList res = new ArrayList();
