@@ -672,14 +672,15 @@ public class DotNetToJavaTests : IClassFixture<DotNetToJavaTests.Jar>
 			Assert.StartsWith("A problem was encountered in loading the jar file.  It may be due to the jar file, or one of its class files, being corrupted: ", Last);
 			// an unknown name and a class whose dependency is left out of the jar are reported, the good class added
 			string missing = null;
-			AddClasses(() => Gui.Expect<MissingClassesForm>(f => { missing = ((TextBox)Gui.Get(f, "missingClassesBox")).Text; Gui.Click(f, "okButton"); }), "demo.Missing", "demo.Order", "demo.Part");
+			Action<MissingClassesForm> readMissing = f => { missing = ((TextBox)Gui.Get(f, "missingClassesBox")).Text; Gui.Click(f, "okButton"); };
+			AddClasses(() => Gui.Expect(readMissing), "demo.Missing", "demo.Order", "demo.Part");
 			Assert.Equal("demo.Missing\r\ndemo.Ghost\r\n", missing);
 			Assert.Contains("The class demo.Missing was not found.", Output);
 			Assert.Contains("The class demo/Ghost was not found.", Output);
 			Assert.Equal("Part:ClassNode", Classes(Environment, "demo"));
 			// adding the jar file goes on past that class
 			ExpectFileDialog(jar.BrokenJar);
-			Gui.Expect<MissingClassesForm>(f => { missing = ((TextBox)Gui.Get(f, "missingClassesBox")).Text; Gui.Click(f, "okButton"); });
+			Gui.Expect(readMissing);
 			Gui.Click(main, "addClassesFromJarFileMenuItem");
 			WaitForThread("jarLoaderThread");
 			Assert.Equal("demo.Ghost\r\n", missing);
