@@ -281,6 +281,10 @@ public class GuiProjectTests : IDisposable
 		run(newJavaNet, (main, panel) =>
 		{
 			exposeClasses(main, panel, dll);
+			// and a share path, kept as it is
+			Gui.Expect<EditClasspathForm>(f => { f.addClasspathItemChecked(@"\\server"); Gui.Click(f, "okButton"); });
+			Gui.ExpectMessage();
+			Gui.Click(main, "editClasspathMenuItem");
 			expectFile(file);
 			Gui.Click(main, "saveProjectAsMenuItem");
 			toolbar(main, "NewJava");
@@ -292,7 +296,7 @@ public class GuiProjectTests : IDisposable
 			expectFile(file);
 			Gui.Click(main, "openProjectMenuItem");
 			Assert.Equal("BELTATRAProxy (Java --> .NET) - one", main.Text);
-			Assert.Equal(Path.Combine(moved, "lib", "demo.dll"), panel.CurrentProject.Classpath.ToString());
+			Assert.Equal(Path.Combine(moved, "lib", "demo.dll") + @";\\server", panel.CurrentProject.Classpath.ToString());
 			TreeView proxies = (TreeView)Gui.Get(panel, "proxyTreeView");
 			Assert.Equal("demo", proxies.Nodes[0].Text);
 			Assert.Equal(new[] { "Alpha", "Beta" }, new[] { proxies.Nodes[0].Nodes[0].Text, proxies.Nodes[0].Nodes[1].Text });

@@ -259,6 +259,21 @@ public class JavaToDotNetTests : IDisposable
 			Assert.Equal("ClassNode", Node("environmentTree", "Shapes.Point").GetType().Name);
 			Assert.Contains("getting from assembly: Shapes.Square", Output);
 			Assert.Contains("OPERATION COMPLETED (" + shapes + ")", Output);
+			// the output pane takes a long value from a worker thread too, as the other values
+			bool check = Control.CheckForIllegalCrossThreadCalls;
+			Control.CheckForIllegalCrossThreadCalls = true;
+			Exception error = null;
+			try
+			{
+				Tree("environmentTree").Focus();
+				Thread writer = new Thread(() => { try { StandardIO.Out.WriteLine(4294967296L); } catch (Exception e) { error = e; } });
+				writer.Start();
+				while (writer.IsAlive)
+					Application.DoEvents();
+			}
+			finally { Control.CheckForIllegalCrossThreadCalls = check; }
+			Assert.Null(error);
+			Assert.Contains("4294967296", Output);
 		});
 	}
 
@@ -325,7 +340,8 @@ public class JavaToDotNetTests : IDisposable
 	{
 		Session(() =>
 		{
-			EditAssemblyList(shapes);
+			string loose = Compile("Loose.dll", "public class Loose {} public class User { public Loose Get() { return null; } }");
+			EditAssemblyList(shapes, loose);
 			AddAssemblyFile(shapes);
 			Node("environmentTree", "Shapes.Canvas").Checked = true;
 			Gui.Click(panel, "addButton");
@@ -342,6 +358,14 @@ public class JavaToDotNetTests : IDisposable
 			Node("proxyTreeView", "System.ValueType").Checked = true;
 			Gui.Click(panel, "deleteButton");
 			Assert.Equal(new[] { "Shapes.Canvas", "Shapes.IShape", "Shapes.Point", "Shapes.Shape" }, Names("proxyTreeView"));
+			// Add+ of a type of the default namespace, and a type it uses that is not in the environment yet
+			AddTypeByName("User");
+			Gui.Click(main, "clearAllInEnvMenuItem");
+			Node("environmentTree", "<<default package>>.User").Checked = true;
+			Gui.Expect<LongOperation>(f => Gui.Click(f, "yesButton"));
+			Gui.Click(panel, "addPlusButton");
+			WaitForThread("addPlusThread");
+			Assert.Equal(new[] { "<<default package>>.Loose", "<<default package>>.User" }, Names("proxyTreeView").Take(2));
 		});
 	}
 
@@ -389,6 +413,7 @@ public class JavaToDotNetTests : IDisposable
 			Assert.Equal("&Undo AddJar", undo.Text);
 			Gui.Click(main, "undoMenuItem");
 			Assert.Empty(Names("environmentTree"));
+			Assert.EndsWith("*", main.Text); // the assembly list is still edited
 			Assert.False(((Button)Gui.Get(panel, "addButton")).Enabled);
 			Assert.True(redo.Enabled);
 			Assert.Equal("&Redo AddJar", redo.Text);
@@ -422,6 +447,11 @@ public class JavaToDotNetTests : IDisposable
 			Gui.Click(main, "findNextMenuItem");
 			Assert.Equal(new[] { "Search has returned to starting point" }, Gui.Seen);
 			Assert.Equal("Shapes", Tree("environmentTree").SelectedNode.FullPath);
+			// upwards in the empty exposed proxies
+			Gui.Expect<FindForm>(f => { ((RadioButton)Gui.Get(f, "proxiesRadio")).Checked = true; Gui.Click(f, "findButton"); });
+			Gui.ExpectMessage();
+			Gui.Click(main, "findMenuItem");
+			Assert.Equal("Nothing found", Gui.Seen.Last());
 		});
 	}
 

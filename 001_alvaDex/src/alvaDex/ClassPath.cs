@@ -284,8 +284,8 @@ namespace com.renrador.alvaDex
                 if (thePath.StartsWith(@"\\"))
                 {
                     slashIndex = thePath.IndexOf(@"\", 2);
-                    m_drive = thePath.Substring(0, slashIndex - 1);
-                    directoryName = System.IO.Path.GetDirectoryName(thePath.Substring(slashIndex));
+                    m_drive = slashIndex == -1 ? thePath : thePath.Substring(0, slashIndex);
+                    directoryName = slashIndex == -1 ? "" : System.IO.Path.GetDirectoryName(thePath.Substring(slashIndex));
                 }
                 else
                 {

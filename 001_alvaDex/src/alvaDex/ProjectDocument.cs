@@ -36,7 +36,7 @@ namespace com.renrador.alvaDex
 			{
 				try
 				{
-					project = new BinaryFormatter().Deserialize(stream) as ProjectDocument;
+					project = new BinaryFormatter { Binder = new ProjectBinder() }.Deserialize(stream) as ProjectDocument;
 				}
 				catch (Exception e) when (!(e is SerializationException || e is FileLoadException))
 				{
@@ -53,6 +53,24 @@ namespace com.renrador.alvaDex
 				project.classpath = project.classpath.derelativize(project.filePath);
 			}
 			return project;
+		}
+
+		/// <summary>
+		/// Reads only the types a project holds: this tool's and jnbpcommon's, and the values and lists they keep.
+		/// </summary>
+		private class ProjectBinder : SerializationBinder
+		{
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				Type type = Type.GetType(typeName + ", " + assemblyName);
+				Type element = type != null && type.IsArray ? type.GetElementType() : type;
+				if (element == null || !(element.Assembly == typeof(ProjectDocument).Assembly || element.Assembly == typeof(com.renrador.jnbproxy.Signing).Assembly
+					|| element.IsPrimitive || element.IsEnum || element == typeof(string) || element == typeof(object) || element == typeof(ArrayList) || element == typeof(Hashtable)))
+				{
+					throw new SerializationException(typeName + " is not a type of a BELTATRAProxy project");
+				}
+				return type;
+			}
 		}
 
 		public void save()

@@ -10,6 +10,7 @@ namespace com.renrador.alvaDex
 		private ArrayList selectedNodes;
 		private TreeNode firstNodeSelected;
 		private TreeNode lastNodeSelected;
+		private Hashtable normalImageIndices = new Hashtable();
 
 		public TreeViewMultiSelect()
 		{
@@ -53,7 +54,7 @@ namespace com.renrador.alvaDex
 			} 
 			else if (shiftSelected)
 			{
-				TreeNode startNode = firstNodeSelected;
+				TreeNode startNode = firstNodeSelected != null ? firstNodeSelected : e.Node;
 				TreeNode endNode = e.Node;
 				// If tree nodes are siblings, then highlight the nodes between the start and end nodes only
 				if (((startNode.Parent == null) && (endNode.Parent == null)) 
@@ -71,6 +72,7 @@ namespace com.renrador.alvaDex
 						end = endNode.Index;
 					}
 					TreeNode currentNode = startNode;
+					ClearHighlightFromSelectedNodes();
 					selectedNodes.Clear();
 					while (start < end)
 					{
@@ -138,6 +140,8 @@ namespace com.renrador.alvaDex
 			{
 				tn.BackColor = SystemColors.Highlight;
 				tn.ForeColor = SystemColors.HighlightText;
+				if (!normalImageIndices.Contains(tn))
+					normalImageIndices[tn] = tn.ImageIndex;
 				tn.ImageIndex = tn.SelectedImageIndex;
 			}
 		}
@@ -154,6 +158,10 @@ namespace com.renrador.alvaDex
 				tn.BackColor = saveBackColor;
 				// use standard fore color
 				tn.ForeColor = saveForeColor;
+				// use standard image
+				if (normalImageIndices.Contains(tn))
+					tn.ImageIndex = (int)normalImageIndices[tn];
+				normalImageIndices.Remove(tn);
 			}
 		}
 	}

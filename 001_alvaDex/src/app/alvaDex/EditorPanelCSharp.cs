@@ -871,6 +871,11 @@ namespace com.renrador.alvaDex
 				packageSearchStart = pTreeStart;
 				classSearchStart = cTreeStart;
 			}
+			if (view.Nodes.Count == 0)
+			{
+				MessageBox.Show("Nothing found", "Find");
+				return;
+			}
 			if (cTreeStart != -1)
 			{
 				cTreeStart--;
@@ -3822,10 +3827,10 @@ namespace com.renrador.alvaDex
 				if (tn != null)
 				{
 					pn.Nodes.Remove(tn);
-					environmentTable.Remove(name);
+					environmentTable.Remove(packageName + "." + className);
 				}
 				pn.Nodes.Add(newNode);
-				environmentTable[name] = newNode;
+				environmentTable[packageName + "." + className] = newNode;
 			}
 			catch (NoClassDefFoundError ncdfe)
 			{
@@ -4127,7 +4132,7 @@ namespace com.renrador.alvaDex
 			doLicenseCheck();
 			if (UpdateProjectModified != null)
 			{
-				UpdateProjectModified(false);
+				UpdateProjectModified(true);
 			}
 			canRedo(undoRedoTarget, undoRedoAction);
 			if (undoRedoTarget == UndoRedoTarget.Environment)

@@ -23,11 +23,7 @@ namespace com.renrador.alvaDex {
 			int numLines = theLines.Length - maxLines;
 			if(numLines > 0)
 			{	
-				string aLine = tb.Text;
-				int index = aLine.IndexOf(Environment.NewLine);
-					
-				string aLine2 = aLine.Substring(index+newLineLength);
-				tb.Text = aLine2;
+				tb.Text = String.Join(Environment.NewLine, theLines, numLines, maxLines);
 			}
 		}
 
@@ -213,6 +209,7 @@ namespace com.renrador.alvaDex {
             tb.Refresh();
 		}
 		public override void WriteLine(long b) {
+			if (tb.InvokeRequired) { tb.Invoke(new LongWriteAction(WriteLine), new object[] { b }); return; }
 			tb.Focus();
 			FreezePainting = true;
 			tb.Text = tb.Text + b + Environment.NewLine;
