@@ -69,6 +69,23 @@ public class VSSetupTests : IDisposable
         Assert.Equal("menu", Key(W64 + @"\Menus").GetValue(G));
     }
 
+    // A devenv.exe that writes what it was asked to do to devenv.exe.out; returns its folder.
+    string Devenv()
+    {
+        File.WriteAllText(tmp + "devenv.exe", "#!/bin/sh\necho \"$@\" > \"$0.out\"\n");
+        Process.Start("chmod", "+x " + tmp + "devenv.exe").WaitForExit();
+        return tmp;
+    }
+
+    [Fact]
+    public void V2_SetupRunsDevenvSetupWithOnlyTheWow6432NodeKey()
+    {
+        Set(Pro, "InstallationFolder", tmp);
+        Set(W64, "InstallDir", Devenv());
+        Assert.Equal("Setting up RenraDorPro plug-in for Visual Studio 2010" + Environment.NewLine, Run("/2010"));
+        Assert.Equal("/setup\n", File.ReadAllText(tmp + "devenv.exe.out"));
+    }
+
     [Fact]
     public void V3_UninstallRemovesPluginKeys()
     {

@@ -1260,7 +1260,7 @@ namespace VSSetup
                     key32bit = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\VisualStudio\14.0");
                     key64bit = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Wow6432Node\Microsoft\VisualStudio\14.0");
                 }
-                if (key32bit != null)
+                if (key32bit != null || key64bit != null)
                 {
                     string path = null;
                     if (key32bit != null)
