@@ -87,6 +87,18 @@ public class VSSetupTests : IDisposable
     }
 
     [Fact]
+    public void V2_SetupCopiesTheKeysThatExistAndRunsDevenvSetup()
+    {
+        Set(VS + "\\" + Keys[0], "v", Keys[0]);
+        Set(Pro, "InstallationFolder", tmp);
+        Set(VS, "InstallDir", Devenv());
+        Assert.Equal("Setting up RenraDorPro plug-in for Visual Studio 2010 x64" + Environment.NewLine, Run("/2010x64"));
+        Assert.Equal(Keys[0], Key(W64 + "\\" + Keys[0]).GetValue("v"));
+        Assert.Null(Key(W64 + "\\" + Keys[1]));
+        Assert.Equal("/setup\n", File.ReadAllText(tmp + "devenv.exe.out"));
+    }
+
+    [Fact]
     public void V3_UninstallRemovesPluginKeys()
     {
         foreach (var k in Keys) Set(W64 + "\\" + k, "v", k);

@@ -1164,6 +1164,10 @@ namespace VSSetup
         {
             string newSubKeyName = subKeyName.Replace(@"Software\Microsoft", @"Software\Wow6432Node\Microsoft");
             RegistryKey sourceKey = Registry.LocalMachine.OpenSubKey(subKeyName);
+            if (sourceKey == null)
+            {
+                return;
+            }
             RegistryKey destKey = Registry.LocalMachine.CreateSubKey(newSubKeyName);
             foreach (string valueName in sourceKey.GetValueNames())
             {
