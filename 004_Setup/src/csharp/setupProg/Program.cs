@@ -1279,6 +1279,14 @@ namespace VSSetup
                     {
                         path = (string)key64bit.GetValue("InstallDir");
                     }
+                    if (key32bit != null)
+                    {
+                        key32bit.Close();
+                    }
+                    if (key64bit != null)
+                    {
+                        key64bit.Close();
+                    }
                     path += "devenv.exe";
                     if (File.Exists(path))
                     {
