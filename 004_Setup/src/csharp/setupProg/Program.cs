@@ -1164,6 +1164,10 @@ namespace VSSetup
         {
             string newSubKeyName = subKeyName.Replace(@"Software\Microsoft", @"Software\Wow6432Node\Microsoft");
             RegistryKey sourceKey = Registry.LocalMachine.OpenSubKey(subKeyName);
+            if (sourceKey == null)
+            {
+                return;
+            }
             RegistryKey destKey = Registry.LocalMachine.CreateSubKey(newSubKeyName);
             foreach (string valueName in sourceKey.GetValueNames())
             {
@@ -1260,7 +1264,7 @@ namespace VSSetup
                     key32bit = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\VisualStudio\14.0");
                     key64bit = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Wow6432Node\Microsoft\VisualStudio\14.0");
                 }
-                if (key32bit != null)
+                if (key32bit != null || key64bit != null)
                 {
                     string path = null;
                     if (key32bit != null)
@@ -1274,6 +1278,14 @@ namespace VSSetup
                     else
                     {
                         path = (string)key64bit.GetValue("InstallDir");
+                    }
+                    if (key32bit != null)
+                    {
+                        key32bit.Close();
+                    }
+                    if (key64bit != null)
+                    {
+                        key64bit.Close();
                     }
                     path += "devenv.exe";
                     if (File.Exists(path))
