@@ -330,7 +330,7 @@ namespace com.renrador.alvaDex {
 	  regKey.SetValue(JAVAMEM, this.javaMem);
 	  regKey.SetValue(ISJSHARPCOMPATIBLE, this.isJSharpCompatible);
 	  regKey.SetValue(IS50TARGETED, this.is50Targeted);
-	  regKey.SetValue(PROTOCOLNAME, this.protocol.ToString().ToLower());
+	  regKey.SetValue(PROTOCOLNAME, this.protocol == com.renrador.jnbproxy.JavaScheme.TCP ? "binary" : this.protocol == com.renrador.jnbproxy.JavaScheme.HTTP ? "http" : "sharedmem");
 	  regKey.SetValue(REMOTEHOSTNAME, this.remoteHost);
 	  regKey.SetValue(REMOTEPORTNAME, this.remotePort.ToString());
 	  regKey.SetValue(JVMDLLNAME, this.jvmDll.ToString());

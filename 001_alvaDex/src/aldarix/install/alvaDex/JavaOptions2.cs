@@ -442,7 +442,7 @@ namespace com.renrador.alvaDex {
 			// Save to registry 
 			RegistryKey keyWriter = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(JAVAOPTIONSKEYNAME, true);
 			keyWriter.SetValue(STARTJAVAAUTOMATICALLYNAME, startJavaAutomatically);
-			keyWriter.SetValue(JAVAEXENAME, javaExe);
+			keyWriter.SetValue(JAVAEXENAME, (javaExe==null)?"":javaExe);
 			keyWriter.SetValue(JAXPLIBRARIESNAME, jaxpLibraries);
 			keyWriter.SetValue(JNBCOREFILENAME, jnbcoreFile);
 			if (beltatraPropsFile != null) {
@@ -452,7 +452,7 @@ namespace com.renrador.alvaDex {
 			keyWriter.SetValue(JAVAMEM, (javaMem==null)?"":javaMem);
 			keyWriter.SetValue(ISJSHARPCOMPATIBLE, isJSharpCompatible);
 			keyWriter.SetValue(IS50TARGETED, is50Targeted);
-			keyWriter.SetValue(PROTOCOLNAME, protocol.ToString().ToLower());
+			keyWriter.SetValue(PROTOCOLNAME, (protocol == JavaScheme.BINARY) ? "binary" : (protocol == JavaScheme.HTTP) ? "http" : "sharedmem");
 			keyWriter.SetValue(REMOTEHOSTNAME, remoteHost);
 			keyWriter.SetValue(REMOTEPORTNAME, remotePort.ToString());
 			keyWriter.SetValue(JVMDLLNAME, jvmDll.ToString());
