@@ -515,6 +515,9 @@ public class GuiProjectTests : IDisposable
 			Gui.Click(main, "generateCommandLineScriptMenuItem");
 		});
 		Assert.Equal(new object[] { false, "0.0.0.0", false, true, "1.2.3.4", Signing.DelaySign, "key.snk" }, shown);
+		// a new form: no strong naming needs no input
+		using (StrongNamingForm f = new StrongNamingForm())
+			Assert.True(((Button)Gui.Get(f, "okButton")).Enabled);
 		Assert.Contains(" /pd n2j /cp \"\" /f ", File.ReadAllLines(bat)[5]);
 		Assert.EndsWith(" /vn 1.2.3.4 /snd \"key.snk\"", File.ReadAllLines(bat)[5]);
 	}

@@ -199,7 +199,7 @@ namespace com.renrador.alvaDex {
 			// okButton
 			// 
 			this.okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
-			this.okButton.Enabled = false;
+			this.okButton.Enabled = true;
 			this.okButton.Location = new System.Drawing.Point(128, 216);
 			this.okButton.Name = "okButton";
 			this.okButton.Size = new System.Drawing.Size(75, 23);
