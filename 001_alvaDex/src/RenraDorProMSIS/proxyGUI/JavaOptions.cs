@@ -168,7 +168,7 @@ namespace com.renrador.alvaDex {
 	this.updateEnabled = false;
       }
 
-      String protString = (String)regKey.GetValue(PROTOCOLNAME);
+      String protString = (String)regKey?.GetValue(PROTOCOLNAME);
       if (protString == null) {
 	protString = "binary";
       }
@@ -190,7 +190,7 @@ namespace com.renrador.alvaDex {
         throw new InvalidJavaOptionsException();
       }
 
-      object startJavaAutomaticallyString = regKey.GetValue(STARTJAVAAUTOMATICALLYNAME);
+      object startJavaAutomaticallyString = regKey?.GetValue(STARTJAVAAUTOMATICALLYNAME);
       if (startJavaAutomaticallyString == null) {
 	this.startJavaAutomatically = false;
 	errorsFound = true;
@@ -199,19 +199,19 @@ namespace com.renrador.alvaDex {
 	this.startJavaAutomatically = Boolean.Parse((String)startJavaAutomaticallyString);
       }
 
-      this.javaExe = (String)regKey.GetValue(JAVAEXENAME);
-      this.jaxpLibraries = (String)regKey.GetValue(JAXPLIBRARIESNAME);
-      this.jnbcoreFile = (String)regKey.GetValue(JNBCOREFILENAME);
-      this.beltatraPropsFile = (String)regKey.GetValue(JNBPROPSFILENAME);
-      this.bcelFile = (String)regKey.GetValue(BCELFILENAME);
+      this.javaExe = (String)regKey?.GetValue(JAVAEXENAME);
+      this.jaxpLibraries = (String)regKey?.GetValue(JAXPLIBRARIESNAME);
+      this.jnbcoreFile = (String)regKey?.GetValue(JNBCOREFILENAME);
+      this.beltatraPropsFile = (String)regKey?.GetValue(JNBPROPSFILENAME);
+      this.bcelFile = (String)regKey?.GetValue(BCELFILENAME);
 
-      this.javaMem = (String)regKey.GetValue(JAVAMEM);
+      this.javaMem = (String)regKey?.GetValue(JAVAMEM);
       if (this.javaMem == null) {
 	this.javaMem = "";
       }
 
-      String isJSharpCompatible = (String)regKey.GetValue(ISJSHARPCOMPATIBLE);
-      String is50Targeted = (String)regKey.GetValue(IS50TARGETED);
+      String isJSharpCompatible = (String)regKey?.GetValue(ISJSHARPCOMPATIBLE);
+      String is50Targeted = (String)regKey?.GetValue(IS50TARGETED);
 
       if (protocol != com.renrador.jnbproxy.JavaScheme.SharedMemory) {
 	if (this.javaExe == null || File.Exists(this.javaExe) == false) {
@@ -249,17 +249,17 @@ namespace com.renrador.alvaDex {
 	this.is50Targeted = Boolean.Parse(is50Targeted);
       }
 
-      this.remoteHost = (String)regKey.GetValue(REMOTEHOSTNAME);
+      this.remoteHost = (String)regKey?.GetValue(REMOTEHOSTNAME);
       if (this.remoteHost == null) {
 	this.remoteHost = "localhost";
       }
-      String remotePortString = (String)regKey.GetValue(REMOTEPORTNAME);
+      String remotePortString = (String)regKey?.GetValue(REMOTEPORTNAME);
       if (remotePortString == null) {
 	remotePortString = "6085";
       }
       this.remotePort = Int32.Parse(remotePortString);
 
-      this.jvmDll = (String)regKey.GetValue(JVMDLLNAME);
+      this.jvmDll = (String)regKey?.GetValue(JVMDLLNAME);
       if (protocol == com.renrador.jnbproxy.JavaScheme.SharedMemory) {
 	if (this.jvmDll == null || File.Exists(this.jvmDll) == false) {
 	  this.jvmDll = this.searchJvmDll();
@@ -267,7 +267,7 @@ namespace com.renrador.alvaDex {
 	}
       }
 
-      string warnOnSharedMemString = (String)regKey.GetValue(WARNONSHAREDMEMNAME);
+      string warnOnSharedMemString = (String)regKey?.GetValue(WARNONSHAREDMEMNAME);
       if (warnOnSharedMemString == null || warnOnSharedMemString.ToLower() == "true") {
         this.warnOnSharedMem = true;
       }
@@ -275,7 +275,7 @@ namespace com.renrador.alvaDex {
 	this.warnOnSharedMem = false;
       }
 
-      regKey.Close();
+      regKey?.Close();
 
       if (errorsFound) {
 	if (!this.update()) {

@@ -320,7 +320,7 @@ namespace com.renrador.alvaDex {
 				updateEnabled = false;
 			}
 
-			string protocolStr = (string) keyReader.GetValue(PROTOCOLNAME);
+			string protocolStr = (string) keyReader?.GetValue(PROTOCOLNAME);
 			// find out java protocol
 			// default value is binary
 			if(protocolStr == null)
@@ -340,26 +340,26 @@ namespace com.renrador.alvaDex {
 					throw new InvalidJavaOptionsException();
 			}
 			
-			object startJavaAutoSetting = keyReader.GetValue(STARTJAVAAUTOMATICALLYNAME);
+			object startJavaAutoSetting = keyReader?.GetValue(STARTJAVAAUTOMATICALLYNAME);
 			if (startJavaAutoSetting == null)
 				startJavaAutomatically = true;
 			else
 				startJavaAutomatically = Boolean.Parse((string) startJavaAutoSetting);
 
-			javaExe = (string) keyReader.GetValue(JAVAEXENAME);
-			jaxpLibraries = (string) keyReader.GetValue(JAXPLIBRARIESNAME);
-			jnbcoreFile = (string) keyReader.GetValue(JNBCOREFILENAME);
-			beltatraPropsFile = (string) keyReader.GetValue(JNBPROPSFILENAME);
-			bcelFile = (string) keyReader.GetValue(BCELFILENAME);
-			javaMem = (string) keyReader.GetValue(JAVAMEM);
+			javaExe = (string) keyReader?.GetValue(JAVAEXENAME);
+			jaxpLibraries = (string) keyReader?.GetValue(JAXPLIBRARIESNAME);
+			jnbcoreFile = (string) keyReader?.GetValue(JNBCOREFILENAME);
+			beltatraPropsFile = (string) keyReader?.GetValue(JNBPROPSFILENAME);
+			bcelFile = (string) keyReader?.GetValue(BCELFILENAME);
+			javaMem = (string) keyReader?.GetValue(JAVAMEM);
 			if (javaMem == null) {
 				// default value for memory
 				javaMem = "";
 			}
 
 			// check to see whether values are kept
-			string jSharpCompatible = (string) keyReader.GetValue(ISJSHARPCOMPATIBLE);
-			string is50 = (string) keyReader.GetValue(IS50TARGETED);
+			string jSharpCompatible = (string) keyReader?.GetValue(ISJSHARPCOMPATIBLE);
+			string is50 = (string) keyReader?.GetValue(IS50TARGETED);
 
 			// set to default if needed
 			if (protocol != JavaScheme.SHAREDMEM) {   
@@ -389,19 +389,19 @@ namespace com.renrador.alvaDex {
 			}
 
 			// Java scheme settings
-			remoteHost = (string) keyReader.GetValue(REMOTEHOSTNAME);
+			remoteHost = (string) keyReader?.GetValue(REMOTEHOSTNAME);
 			if (remoteHost == null)
 				remoteHost = "localhost";
 
 			// port number
-			string portNumber = (string) keyReader.GetValue(REMOTEPORTNAME);
+			string portNumber = (string) keyReader?.GetValue(REMOTEPORTNAME);
 			if (portNumber == null)
 				portNumber = "8085";
 			remotePort = Int32.Parse(portNumber);
 
 			// jvm.dll setting (for shared mem protocol) 
 
-			jvmDll = (string) keyReader.GetValue(JVMDLLNAME);
+			jvmDll = (string) keyReader?.GetValue(JVMDLLNAME);
 			if (protocol == JavaScheme.SHAREDMEM) {
 				// try to find jvm.dll
 				if (jvmDll==null || !File.Exists(jvmDll)) {
@@ -414,7 +414,7 @@ namespace com.renrador.alvaDex {
 			}
 
 			// warn on shared mem setting
-			string warnOnSharedMem = (string) keyReader.GetValue(WARNONSHAREDMEMNAME);
+			string warnOnSharedMem = (string) keyReader?.GetValue(WARNONSHAREDMEMNAME);
 			if (warnOnSharedMem == null || warnOnSharedMem.ToLower() == "true") {
 				this.warnOnSharedMem = true;
 			}
@@ -422,7 +422,7 @@ namespace com.renrador.alvaDex {
 				this.warnOnSharedMem = false;
 			}
 
-			keyReader.Close();
+			keyReader?.Close();
 
 		}
 
