@@ -90,8 +90,8 @@ namespace com.renrador.alvaDex
 			{
 				return null;
 			}
-			object retVal = tempKey.GetValue(valueName);
-			tempKey.Close();
+			object retVal = tempKey?.GetValue(valueName);
+			tempKey?.Close();
 			return retVal;
 		}
 
@@ -119,8 +119,8 @@ namespace com.renrador.alvaDex
             {
                 return;
             }
-			tempKey.SetValue(valueName, theValue);
-			tempKey.Close();
+			tempKey?.SetValue(valueName, theValue);
+			tempKey?.Close();
 		}
 
 
