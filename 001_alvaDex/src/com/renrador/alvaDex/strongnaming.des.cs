@@ -540,7 +540,7 @@ namespace com.renrador.alvaDex {
 				updateEnabled = false;
 			}
 
-			Object objValue = key.GetValue(ENVSHOWICONS);
+			Object objValue = key?.GetValue(ENVSHOWICONS);
 			bool showIcons;
 			if (objValue == null) {
 				envShowIcons.Checked = true;
@@ -553,7 +553,7 @@ namespace com.renrador.alvaDex {
 				}
 			}
 
-			string envString = (string) key.GetValue(ENVEXPANDCOLLAPSE);
+			string envString = (string) key?.GetValue(ENVEXPANDCOLLAPSE);
 			if (envString == null) {
 				this.envLeaveUnchanged.Checked = true;
 			} else if (envString == "0") {
@@ -564,7 +564,7 @@ namespace com.renrador.alvaDex {
 				this.envLeaveUnchanged.Checked = true;
 			}
 
-			objValue = key.GetValue(PROSHOWICONS);
+			objValue = key?.GetValue(PROSHOWICONS);
 			if (objValue == null) {
 				this.proShowIcons.Checked = true;
 			} else {
@@ -576,7 +576,7 @@ namespace com.renrador.alvaDex {
 				}
 			}
 
-			string proString = (string) key.GetValue(PROEXPANDCOLLAPSE);
+			string proString = (string) key?.GetValue(PROEXPANDCOLLAPSE);
 			if (proString == null) {
 				this.proLeaveUnchanged.Checked = true;
 			} else if (proString == "0") {
@@ -587,7 +587,7 @@ namespace com.renrador.alvaDex {
 				this.proLeaveUnchanged.Checked = true;
 			}			
 
-			key.Close();
+			key?.Close();
 		}
 
 		/// <summary>
