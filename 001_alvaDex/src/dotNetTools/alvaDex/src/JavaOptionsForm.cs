@@ -587,7 +587,7 @@ namespace com.renrador.alvaDex
 					errorProvider.SetError(jvmDll, "");
 					errorProvider.SetError(jnbcoreFile, "");
 					errorProvider.SetError(bcelFile, "");
-					okButton.Enabled = true;
+					okButton.Enabled = !errorsDisplayed();
 				}
 			} else {
 				javaExe.Enabled = false;
@@ -606,7 +606,7 @@ namespace com.renrador.alvaDex
 				errorProvider.SetError(jnbcoreFile, "");
 				errorProvider.SetError(bcelFile, "");
 				errorProvider.SetError(this.javaMem, "");
-				okButton.Enabled = true;
+				okButton.Enabled = !errorsDisplayed();
 			}
 		}
 
@@ -715,6 +715,7 @@ namespace com.renrador.alvaDex
 					SharedMemWarning smWarn = new SharedMemWarning();
 					smWarn.ShowDialog();
 					warnOnSharedMem = !smWarn.DontTellAgain;
+					smWarn.Dispose();
 				}
 				startAutomaticallyCheckBox.Checked = true;	// must start java automatically with shared memory
 				startAutomaticallyCheckBox.Enabled = false;
@@ -963,7 +964,7 @@ namespace com.renrador.alvaDex
 			get {
 				try {
 					int retInt = int.Parse(RemotePortTextBox.Text);
-					return retInt;
+					return (retInt > 0 && retInt <= 65535) ? retInt : -1;
 				} catch (Exception) {
 					return -1;
 				}
