@@ -64,6 +64,7 @@ namespace com.renrador.alvaDex
                 registryWriteBack(RENRADORPROKEYNAME, VERBOSEMODE, verboseMode);
                 registryWriteBack(RENRADORPROKEYNAME, ASKDOLONGOP, askAboutLongOperations);
             }
+            jpof.Dispose();
         }
 
 		private object registryLookup(string keyName, string valueName)
@@ -136,6 +137,7 @@ namespace com.renrador.alvaDex
                     retVal = false;
                 }
                 this.AskAboutLongOperations = !lo.DontAskAgain;
+                lo.Dispose();
             }
             else {
                 retVal = true;

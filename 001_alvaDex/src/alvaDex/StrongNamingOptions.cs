@@ -46,8 +46,10 @@ namespace com.renrador.alvaDex  {
 				versionNumber = f.VersionNumber;
 				signOptions = f.SignOptions;
 				snKey = f.SnKeyName;
+				f.Dispose();
 				return true;
 			}
+			f.Dispose();
 			return false;
 		}
 	}
