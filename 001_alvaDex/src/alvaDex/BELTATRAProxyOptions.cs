@@ -64,6 +64,7 @@ namespace com.renrador.alvaDex
                 registryWriteBack(RENRADORPROKEYNAME, VERBOSEMODE, verboseMode);
                 registryWriteBack(RENRADORPROKEYNAME, ASKDOLONGOP, askAboutLongOperations);
             }
+            jpof.Dispose();
         }
 
 		private object registryLookup(string keyName, string valueName)
@@ -90,8 +91,8 @@ namespace com.renrador.alvaDex
 			{
 				return null;
 			}
-			object retVal = tempKey.GetValue(valueName);
-			tempKey.Close();
+			object retVal = tempKey?.GetValue(valueName);
+			tempKey?.Close();
 			return retVal;
 		}
 
@@ -119,8 +120,8 @@ namespace com.renrador.alvaDex
             {
                 return;
             }
-			tempKey.SetValue(valueName, theValue);
-			tempKey.Close();
+			tempKey?.SetValue(valueName, theValue);
+			tempKey?.Close();
 		}
 
 
@@ -136,6 +137,7 @@ namespace com.renrador.alvaDex
                     retVal = false;
                 }
                 this.AskAboutLongOperations = !lo.DontAskAgain;
+                lo.Dispose();
             }
             else {
                 retVal = true;
