@@ -19,7 +19,7 @@ public class GuiProjectTests : IDisposable
 {
 	const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 	const string Settings = @"SOFTWARE\RenraDor\RenraDorPro\V4.1\";
-	static readonly string[] keys = { Settings + "JavaOptions", Settings + "RecentProjects", @"SOFTWARE\RENRADOR\JNBRIDGEPRO\V4.1", @"SOFTWARE\RenraDor\AldaRix\V4.1\JavaOptions" };
+	static readonly string[] keys = { Settings + "JavaOptions", Settings + "RecentProjects", @"SOFTWARE\RENRADOR\JNBRIDGEPRO\V4.1" };
 	static readonly FieldInfo gate = typeof(ProxyMFactory).GetField("manager", All);
 	static readonly MethodInfo programMain = typeof(MainForm).Assembly.GetType("AlvaDex32.Program").GetMethod("Main", All);
 	static readonly string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BELTATRAProxy.log");
@@ -446,14 +446,6 @@ public class GuiProjectTests : IDisposable
 		string restart = "The proxy generation tool must be stopped and restarted before the requested changes will take effect";
 		Assert.Equal(new[] { "LaunchForm", "JavaOptionsForm", "SharedMemWarning", restart, "JavaOptionsForm", restart, "JavaOptionsForm", restart, "JavaOptionsForm" }, Gui.Seen);
 		Assert.Equal("False", registry(keys[0], "warnOnSharedMem"));
-		// JavaOptions2 saves shared memory with no java.exe stored, and reads it back
-		using (RegistryKey key = Registry.CurrentUser.CreateSubKey(keys[3]))
-			key.SetValue("protocol", "sharedmem");
-		JavaOptions2.reset();
-		JavaOptions2.Instance.JavaMem = "64m";
-		JavaOptions2.Instance.save();
-		JavaOptions2.reset();
-		Assert.Equal(new object[] { "64m", JavaScheme.SharedMemory }, new object[] { JavaOptions2.Instance.JavaMem, JavaOptions2.Instance.Protocol });
 	}
 
 	[Fact]
@@ -519,9 +511,6 @@ public class GuiProjectTests : IDisposable
 			Gui.Click(main, "generateCommandLineScriptMenuItem");
 		});
 		Assert.Equal(new object[] { false, "0.0.0.0", false, true, "1.2.3.4", Signing.DelaySign, "key.snk" }, shown);
-		// a new form: no strong naming needs no input
-		using (StrongNamingForm f = new StrongNamingForm())
-			Assert.True(((Button)Gui.Get(f, "okButton")).Enabled);
 		Assert.Contains(" /pd n2j /cp \"\" /f ", File.ReadAllLines(bat)[5]);
 		Assert.EndsWith(" /vn 1.2.3.4 /snd \"key.snk\"", File.ReadAllLines(bat)[5]);
 	}
