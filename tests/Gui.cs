@@ -61,6 +61,7 @@ static class Gui
 			finally { timer.Dispose(); answers.Clear(); answered.Clear(); }
 		});
 		thread.SetApartmentState(ApartmentState.STA);
+		thread.IsBackground = true; // a UI that hangs does not keep the runner
 		thread.Start();
 		if (!thread.Join(TimeSpan.FromMinutes(2)))
 			throw new TimeoutException("The UI did not finish; dialogs seen: " + string.Join(" | ", Seen));

@@ -452,6 +452,19 @@ public class JavaToDotNetTests : IDisposable
 			Gui.ExpectMessage();
 			Gui.Click(main, "findMenuItem");
 			Assert.Equal("Nothing found", Gui.Seen.Last());
+			// Find Next once the search's start and the class found have been deleted from the exposed proxies
+			foreach (string type in new[] { "Canvas", "IShape", "Point", "Shape", "Square" })
+				Node("environmentTree", "Shapes." + type).Checked = true;
+			Gui.Click(panel, "addButton");
+			Tree("proxyTreeView").SelectedNode = Node("proxyTreeView", "Shapes.Square");
+			Gui.Expect<FindForm>(f => { f.FindText = "Canvas"; f.ScanProxies = true; Gui.Click(f, "findButton"); });
+			Gui.Click(main, "findMenuItem");
+			Assert.Same(Node("proxyTreeView", "Shapes.Canvas"), Tree("proxyTreeView").SelectedNode);
+			Node("proxyTreeView", "Shapes.Canvas").Checked = Node("proxyTreeView", "Shapes.Square").Checked = true;
+			Gui.Click(panel, "deleteButton");
+			Gui.ExpectMessage();
+			Gui.Click(main, "findNextMenuItem");
+			Assert.Equal("Search has returned to starting point", Gui.Seen.Last());
 		});
 	}
 

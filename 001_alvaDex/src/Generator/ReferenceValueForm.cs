@@ -352,6 +352,7 @@ namespace com.renrador.alvaDex
 			if (areAllMappable (selectedClasses))
 			{
 				// Then make it so that you can only select byValueMapped
+				byReferenceButton.Enabled = true;
 				byValueMappedButton.Enabled = true;
 				byValueJavaBeansButton.Enabled = false;
 				byValueFieldsButton.Enabled = false;
@@ -386,6 +387,7 @@ namespace com.renrador.alvaDex
 			}
 			else
 			{
+				byReferenceButton.Enabled = !oneIsEnum(selectedClasses);
 				byValueMappedButton.Enabled = false;
 				byValueJavaBeansButton.Enabled = false;
 				byValueFieldsButton.Enabled = false;

@@ -98,6 +98,7 @@ namespace com.renrador.alvaDex
 				{
 					// it has ended meanwhile
 				}
+				javaSide.Dispose();
 				javaSide = null;
 			}
 		}
@@ -128,6 +129,10 @@ namespace com.renrador.alvaDex
 			info.CreateNoWindow = true;
 			info.RedirectStandardOutput = true;
 			info.RedirectStandardError = true;
+			if (javaSide != null)
+			{
+				javaSide.Dispose();		// it has ended on its own
+			}
 			try
 			{
 				javaSide = Process.Start(info);

@@ -68,6 +68,7 @@ namespace com.renrador.alvaDex
 
 			RefValReportForm rvReport = new RefValReportForm(cumReportString);
 			rvReport.ShowDialog();
+			rvReport.Dispose();
 		}
 
 	}

@@ -465,6 +465,7 @@ namespace com.renrador.alvaDex
 				ArrayList environmentInfo = copyUndistilledTreeNodes(currentProject.EnvironmentInfo);
 				ArrayList proxyInfo = copyUndistilledTreeNodes(currentProject.ProxyInfo);
 				environmentTree.Nodes.Clear();
+				environmentTable.Clear();
 				environmentTree.BeginUpdate();
 				for (int i = 0; i < environmentInfo.Count; i++)
 				{
@@ -767,7 +768,7 @@ namespace com.renrador.alvaDex
 			StartPositionInfo spi = new StartPositionInfo(view);
 			int pTreeStart = spi.PackageStartIndex;
 			int cTreeStart = spi.ClassStartIndex;
-			if (isFirstFind)
+			if (isFirstFind || packageSearchStart >= view.Nodes.Count || classSearchStart >= view.Nodes[packageSearchStart].Nodes.Count)
 			{
 				packageSearchStart = pTreeStart;
 				classSearchStart = cTreeStart;
@@ -866,7 +867,7 @@ namespace com.renrador.alvaDex
 			StartPositionInfo spi = new StartPositionInfo(view);
 			int pTreeStart = spi.PackageStartIndex;
 			int cTreeStart = spi.ClassStartIndex;
-			if (isFirstFind)
+			if (isFirstFind || packageSearchStart >= view.Nodes.Count || classSearchStart >= view.Nodes[packageSearchStart].Nodes.Count)
 			{
 				packageSearchStart = pTreeStart;
 				classSearchStart = cTreeStart;
@@ -2887,7 +2888,14 @@ namespace com.renrador.alvaDex
 						sendOutputMessage("BUILD COMPLETED");
 						if (proxyEEClasses.Count > 0)
 						{
-							Invoke(eeClassesReport, new object[] {proxyEEClasses});
+							if (isHandleCreated)
+							{
+								Invoke(eeClassesReport, new object[] {proxyEEClasses});
+							}
+							else
+							{
+								eeClassesReport(proxyEEClasses);
+							}
 						}
 						if (missingClasses.Count > 0)
 						{
@@ -3073,9 +3081,11 @@ namespace com.renrador.alvaDex
 					}
 					catch (MissingTypeException)
 					{
+						sendOutputMessage(string.Format("The class {0} was not found.", className));
 					}
 					catch (System.IO.FileNotFoundException)
 					{
+						sendOutputMessage(string.Format("The class {0} was not found.", className));
 					}
 				}
 			}
