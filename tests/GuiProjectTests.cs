@@ -252,13 +252,13 @@ public class GuiProjectTests : IDisposable
 			Assert.Equal(ProjectType.DotNetToJava, panel.CurrentProject.ProjType);
 			Assert.Equal("BELTATRAProxy (.NET --> Java) - [untitled]", main.Text);
 			Assert.True(((MenuItem)Gui.Get(main, "strongNamingMenuItem")).Enabled);
-			Process java = (Process)Gui.Get(JavaStarter.Instance, "javaSide");
-			Assert.False(java.HasExited);
+			int java = ((Process)Gui.Get(JavaStarter.Instance, "javaSide")).Id;
+			Assert.False(Process.GetProcessById(java).HasExited);
 			toolbar(main, "NewJava");
 			Assert.Equal(ProjectType.JavaToDotNet, panel.CurrentProject.ProjType);
 			Assert.Equal("BELTATRAProxy (Java --> .NET) - [untitled]", main.Text);
 			Assert.False(((MenuItem)Gui.Get(main, "strongNamingMenuItem")).Enabled);
-			Assert.True(java.HasExited);
+			Assert.Throws<ArgumentException>(() => Process.GetProcessById(java)); // ended
 			toolbar(main, "New");
 			Assert.Equal(ProjectType.DotNetToJava, panel.CurrentProject.ProjType);
 			// a modified project is offered for saving first
@@ -535,7 +535,7 @@ public class GuiProjectTests : IDisposable
 	public void G23_ExitWithAModifiedProject()
 	{
 		string file = Path.Combine(dir, "exit.beltatra");
-		Process java = null;
+		int java = 0;
 		MainForm main = null;
 		// a .NET->Java project (its Java side running), modified; then leave the way given, answering the save question
 		Action<DialogResult, Action> exit = (answer, leave) => Gui.Run(() =>
@@ -543,8 +543,8 @@ public class GuiProjectTests : IDisposable
 			Gui.Expect<LaunchForm>(f => { pick("newNetJavaRadioButton1")(f); Gui.Click(f, "okButton"); });
 			main = new MainForm();
 			main.Show();
-			java = (Process)Gui.Get(JavaStarter.Instance, "javaSide");
-			Assert.False(java.HasExited);
+			java = ((Process)Gui.Get(JavaStarter.Instance, "javaSide")).Id;
+			Assert.False(Process.GetProcessById(java).HasExited);
 			Gui.Expect<StrongNamingForm>(f => { f.DoStrongNaming = true; Gui.Click(f, "okButton"); });
 			Gui.Click(main, "strongNamingMenuItem");
 			Gui.ExpectMessage(answer);
@@ -553,14 +553,14 @@ public class GuiProjectTests : IDisposable
 		// File -> Exit: asked once, saved
 		exit(DialogResult.Yes, () => { expectFile(file); Gui.Click(main, "exitMenuItem"); });
 		Assert.True(main.IsDisposed);
-		Assert.True(java.HasExited);
+		Assert.Throws<ArgumentException>(() => Process.GetProcessById(java));
 		Assert.Equal(new[] { "LaunchForm", "StrongNamingForm", Modified, "DialogForm" }, Gui.Seen);
 		Assert.True(ProjectDocument.restore(file).SNOptions.DoStrongNaming);
 		// closing the window: asked once
 		Gui.Seen.Clear();
 		exit(DialogResult.No, () => main.Close());
 		Assert.True(main.IsDisposed);
-		Assert.True(java.HasExited);
+		Assert.Throws<ArgumentException>(() => Process.GetProcessById(java));
 		Assert.Equal(new[] { "LaunchForm", "StrongNamingForm", Modified }, Gui.Seen);
 	}
 }
