@@ -137,7 +137,6 @@ namespace com.renrador.alvaDex
                     retVal = false;
                 }
                 this.AskAboutLongOperations = !lo.DontAskAgain;
-                lo.Dispose();
             }
             else {
                 retVal = true;

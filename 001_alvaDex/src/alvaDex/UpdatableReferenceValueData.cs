@@ -68,7 +68,6 @@ namespace com.renrador.alvaDex
 
 			RefValReportForm rvReport = new RefValReportForm(cumReportString);
 			rvReport.ShowDialog();
-			rvReport.Dispose();
 		}
 
 	}
