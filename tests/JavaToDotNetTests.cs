@@ -448,7 +448,7 @@ public class JavaToDotNetTests : IDisposable
 			Assert.Equal(new[] { "Search has returned to starting point" }, Gui.Seen);
 			Assert.Equal("Shapes", Tree("environmentTree").SelectedNode.FullPath);
 			// upwards in the empty exposed proxies
-			Gui.Expect<FindForm>(f => { ((RadioButton)Gui.Get(f, "proxiesRadio")).Checked = true; Gui.Click(f, "findButton"); });
+			Gui.Expect<FindForm>(f => { f.ScanProxies = true; Gui.Click(f, "findButton"); });
 			Gui.ExpectMessage();
 			Gui.Click(main, "findMenuItem");
 			Assert.Equal("Nothing found", Gui.Seen.Last());

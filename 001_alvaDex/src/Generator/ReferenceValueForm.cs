@@ -351,7 +351,7 @@ namespace com.renrador.alvaDex
 			}
 			if (areAllMappable (selectedClasses))
 			{
-				// Then make it so that you can only select byValueMapped
+				// Then make it so that by value you can only select byValueMapped
 				byReferenceButton.Enabled = true;
 				byValueMappedButton.Enabled = true;
 				byValueJavaBeansButton.Enabled = false;
