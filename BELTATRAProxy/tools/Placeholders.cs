@@ -1,5 +1,5 @@
 // Writes the .resx files of MainForm, EditorPanel and NewClasspathElem with blank placeholder
-// art (the first commit has none).  Run from 001_alvaDex:
+// art (the first commit has none).  Run from BELTATRAProxy:
 //   mcs -r:System.Windows.Forms -r:System.Drawing tools/Placeholders.cs -out:/tmp/Placeholders.exe
 //   mono /tmp/Placeholders.exe
 using System;
@@ -132,15 +132,15 @@ class Placeholders
 
 	static void Main()
 	{
-		write("src/proxy/jnbproxy.gui/MainForm.resx",
+		write("src/com/renrador/alvaDex/MainForm.resx",
 			imageStream("toolBarIcons.ImageStream", 13),
 			data("$this.Icon", "System.Drawing.Icon" + DRAWING, "bytearray", blankIcon()));
-		write("src/app/alvaDex/EditorPanelCSharp.resx",
+		write("src/com/renrador/alvaDex/EditorPanel.resx",
 			imageStream("javaIcons.ImageStream", 8),
 			image("deleteButton.Image"),
 			image("addPlusButton.Image"),
 			image("addButton.Image"));
-		write("src/alvaDex/NewClasspathElem.resx",
+		write("src/com/renrador/alvaDex/NewClasspathElem.resx",
 			imageStream("fileIconList.ImageStream", 4),
 			data("fileTreeView.SelectedNodes", null, "binary", serialized(new ArrayList())));
 	}
