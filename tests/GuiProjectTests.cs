@@ -426,7 +426,7 @@ public class GuiProjectTests : IDisposable
 	{
 		string[] radios = { "sharedMemoryRadioButton", "SOAPRadioButton", "sharedMemoryRadioButton", "BinaryRadioButton" };
 		string[] names = { "sharedmem", "http", "sharedmem", "binary" };
-		JavaScheme[] schemes = { JavaScheme.SharedMemory, JavaScheme.HTTP, JavaScheme.SharedMemory, JavaScheme.TCP };
+		JavaScheme[] schemes = { JavaScheme.SHAREDMEM, JavaScheme.HTTP, JavaScheme.SHAREDMEM, JavaScheme.BINARY };
 		run(newJavaNet, (main, panel) =>
 		{
 			for (int i = 0; i < radios.Length; i++)

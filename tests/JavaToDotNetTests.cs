@@ -494,7 +494,7 @@ public class JavaToDotNetTests : IDisposable
 			});
 			Gui.Click(main, "referenceValueMenuItem");
 			TreeNode point = Node("proxyTreeView", "Shapes.Point");
-			Assert.Equal(ReferenceValueOptions.ValueFields, ((InternedClassInfo)point.Tag).referenceOrValue);
+			Assert.Equal(ReferenceValueOptions.MarshalByValueFields, ((InternedClassInfo)point.Tag).referenceOrValue);
 			Assert.Equal(Color.Blue, point.ForeColor);
 			// the right-click menu pops up (and waits) on the node: look at it, close it, choose
 			ContextMenu menu = (ContextMenu)Gui.Get(panel, "referenceValueMenu");
@@ -509,7 +509,7 @@ public class JavaToDotNetTests : IDisposable
 				"Call by value (mapped) (green) -", "-", "Thread-true -" }, items);
 			Gui.Click(panel, "ValueFieldsMenuItem");
 			TreeNode exception = Node("proxyTreeView", "Shapes.ShapeException");
-			Assert.Equal(ReferenceValueOptions.ValueFields, ((InternedClassInfo)exception.Tag).referenceOrValue);
+			Assert.Equal(ReferenceValueOptions.MarshalByValueFields, ((InternedClassInfo)exception.Tag).referenceOrValue);
 			Assert.Equal(Color.Blue, exception.ForeColor);
 		});
 	}

@@ -12,18 +12,14 @@ namespace com.renrador.jnbproxy
 		DontSign,
 		Sign,
 		DelaySign,
-		Delay = DelaySign,
 	}
 
 	public enum ReferenceValueOptions
 	{
 		Reference,
 		MarshalByValueFields,
-		ValueFields = MarshalByValueFields,
 		MarshalByValueJavaBeans,
-		MappedCollection = MarshalByValueJavaBeans,
 		MarshalByValueMapped,
-		Mapped = MarshalByValueMapped,
 	}
 
 	public class OptionsException : Exception

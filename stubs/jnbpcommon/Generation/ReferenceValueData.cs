@@ -74,9 +74,9 @@ namespace com.renrador.jnbproxy
 			}
 			switch (info.referenceOrValue)
 			{
-				case ReferenceValueOptions.Mapped:
+				case ReferenceValueOptions.MarshalByValueMapped:
 					return (isJava ? ClassInfo.isMappable(className) : DotNetClassInfo.isMappable(className)) ? null : "it is not a collection that can be mapped";
-				case ReferenceValueOptions.ValueFields:
+				case ReferenceValueOptions.MarshalByValueFields:
 					if (info.isEnum)
 					{
 						return null;

@@ -3,15 +3,8 @@ namespace com.renrador.jnbproxy
 {
 	public enum JavaScheme
 	{
-		TCP,
-		BINARY = TCP,
-		binary = TCP,
+		BINARY,
 		HTTP,
-		http = HTTP,
-		SOAP = HTTP,
-		SharedMemory,
-		SHAREDMEM = SharedMemory,
-		shared = SharedMemory,
-		IKVM = SharedMemory,
+		SHAREDMEM,
 	}
 }

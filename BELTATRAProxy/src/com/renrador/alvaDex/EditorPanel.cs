@@ -965,13 +965,13 @@ namespace com.renrador.alvaDex
 						case ReferenceValueOptions.Reference:
 							sw.Write("r");
 							break;
-						case ReferenceValueOptions.MappedCollection:
+						case ReferenceValueOptions.MarshalByValueJavaBeans:
 							sw.Write("j");
 							break;
-						case ReferenceValueOptions.Mapped:
+						case ReferenceValueOptions.MarshalByValueMapped:
 							sw.Write("m");
 							break;
-						case ReferenceValueOptions.ValueFields:
+						case ReferenceValueOptions.MarshalByValueFields:
 							sw.Write("f");
 							break;
 						default:
@@ -1133,7 +1133,7 @@ namespace com.renrador.alvaDex
 					tryAgain = false;
 					try
 					{
-						if (javaOptions.Protocol == JavaScheme.shared || forceSharedMem)
+						if (javaOptions.Protocol == JavaScheme.SHAREDMEM || forceSharedMem)
 						{
 							string classpath;
 							if (currentProject.Classpath == null)
@@ -1146,7 +1146,7 @@ namespace com.renrador.alvaDex
 							}
 							if (javaOptions.JavaMem == null || string.Empty.Equals(javaOptions.JavaMem))
 							{
-								BELTATRARemotingConfiguration.specifyRemotingConfiguration(JavaScheme.shared,
+								BELTATRARemotingConfiguration.specifyRemotingConfiguration(JavaScheme.SHAREDMEM,
 									javaOptions.JvmDll,
 									javaOptions.JnbcoreFile,
 									javaOptions.BcelFile,
@@ -1155,7 +1155,7 @@ namespace com.renrador.alvaDex
 							else
 							{
 								string[] jvmOptions = new string[] {"-Xmx" + javaOptions.JavaMem};
-								BELTATRARemotingConfiguration.specifyRemotingConfiguration(JavaScheme.shared,
+								BELTATRARemotingConfiguration.specifyRemotingConfiguration(JavaScheme.SHAREDMEM,
 									javaOptions.JvmDll,
 									javaOptions.JnbcoreFile,
 									javaOptions.BcelFile,
@@ -1289,11 +1289,11 @@ namespace com.renrador.alvaDex
 				JavaScheme protocol = javaOptions.Protocol;
 				switch (protocol)
 				{
-					case JavaScheme.shared:
+					case JavaScheme.SHAREDMEM:
 						sw.Write(" /pro s");
 						sw.Write(" /jvm \"" + javaOptions.JvmDll + "\"");
 						break;
-					case JavaScheme.binary:
+					case JavaScheme.BINARY:
 						sw.Write(" /pro b");
 						sw.Write(" /host " + javaOptions.RemoteHost);
 						sw.Write(" /port " + javaOptions.RemotePort);
@@ -1302,7 +1302,7 @@ namespace com.renrador.alvaDex
 							sw.Write(" /java \"" + javaOptions.JavaExe + "\"");
 						}
 						break;
-					case JavaScheme.http:
+					case JavaScheme.HTTP:
 						sw.Write(" /pro h");
 						sw.Write(" /host " + javaOptions.RemoteHost);
 						sw.Write(" /port " + javaOptions.RemotePort);
@@ -1323,7 +1323,7 @@ namespace com.renrador.alvaDex
 				{
 					sw.Write(" /vn " + snOptions.VersionNumber);
 					Signing sgn = snOptions.SignOptions;
-					if (sgn == Signing.Delay)
+					if (sgn == Signing.DelaySign)
 					{
 						sw.Write(" /snd \"" + snOptions.SnKey + "\"");
 					}
@@ -2024,13 +2024,13 @@ namespace com.renrador.alvaDex
 						case ReferenceValueOptions.Reference:
 							ReferenceMenuItem.Checked = true;
 							break;
-						case ReferenceValueOptions.ValueFields:
+						case ReferenceValueOptions.MarshalByValueFields:
 							ValueFieldsMenuItem.Checked = true;
 							break;
-						case ReferenceValueOptions.MappedCollection:
+						case ReferenceValueOptions.MarshalByValueJavaBeans:
 							ValueJavaBeanMenuItem.Checked = true;
 							break;
-						case ReferenceValueOptions.Mapped:
+						case ReferenceValueOptions.MarshalByValueMapped:
 							ValueMappedCollectionMenuItem.Checked = true;
 							break;
 					}
@@ -4441,7 +4441,7 @@ namespace com.renrador.alvaDex
 		private void ValueFieldsMenuItem_Click(object sender, EventArgs e)
 		{
 			InternedClassInfo ici = (InternedClassInfo)proxyTreeView.SelectedNode.Tag;
-			if (ici.referenceOrValue != ReferenceValueOptions.ValueFields)
+			if (ici.referenceOrValue != ReferenceValueOptions.MarshalByValueFields)
 			{
 				if (UpdateProjectModified != null)
 				{
@@ -4451,14 +4451,14 @@ namespace com.renrador.alvaDex
 				{
 					ExposedProxiesModified();
 				}
-				ici.referenceOrValue = ReferenceValueOptions.ValueFields;
-				proxyTreeView.SelectedNode.ForeColor = RVOHelper.color(ReferenceValueOptions.ValueFields);
+				ici.referenceOrValue = ReferenceValueOptions.MarshalByValueFields;
+				proxyTreeView.SelectedNode.ForeColor = RVOHelper.color(ReferenceValueOptions.MarshalByValueFields);
 			}
 		}
 		private void ValueJavaBeanMenuItem_Click(object sender, EventArgs e)
 		{
 			InternedClassInfo ici = (InternedClassInfo)proxyTreeView.SelectedNode.Tag;
-			if (ici.referenceOrValue != ReferenceValueOptions.MappedCollection)
+			if (ici.referenceOrValue != ReferenceValueOptions.MarshalByValueJavaBeans)
 			{
 				if (UpdateProjectModified != null)
 				{
@@ -4468,15 +4468,15 @@ namespace com.renrador.alvaDex
 				{
 					ExposedProxiesModified();
 				}
-				ici.referenceOrValue = ReferenceValueOptions.MappedCollection;
-				proxyTreeView.SelectedNode.ForeColor = RVOHelper.color(ReferenceValueOptions.MappedCollection);
+				ici.referenceOrValue = ReferenceValueOptions.MarshalByValueJavaBeans;
+				proxyTreeView.SelectedNode.ForeColor = RVOHelper.color(ReferenceValueOptions.MarshalByValueJavaBeans);
 			}
 		}
 
 		private void ValueMappedCollectionMenuItem_Click(object sender, EventArgs e)
 		{
 			InternedClassInfo ici = (InternedClassInfo)proxyTreeView.SelectedNode.Tag;
-			if (ici.referenceOrValue != ReferenceValueOptions.Mapped)
+			if (ici.referenceOrValue != ReferenceValueOptions.MarshalByValueMapped)
 			{
 				if (UpdateProjectModified != null)
 				{
@@ -4486,8 +4486,8 @@ namespace com.renrador.alvaDex
 				{
 					ExposedProxiesModified();
 				}
-				ici.referenceOrValue = ReferenceValueOptions.Mapped;
-				proxyTreeView.SelectedNode.ForeColor = RVOHelper.color(ReferenceValueOptions.Mapped);
+				ici.referenceOrValue = ReferenceValueOptions.MarshalByValueMapped;
+				proxyTreeView.SelectedNode.ForeColor = RVOHelper.color(ReferenceValueOptions.MarshalByValueMapped);
 			}
 		}
 		private void threadTrueMenuItem_Click(object sender, EventArgs e)

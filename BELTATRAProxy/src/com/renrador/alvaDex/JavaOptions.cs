@@ -102,10 +102,10 @@ namespace com.renrador.alvaDex {
 
     public String JavaStartProtocol {
       get {
-	if (protocol == com.renrador.jnbproxy.JavaScheme.SharedMemory) {
+	if (protocol == com.renrador.jnbproxy.JavaScheme.SHAREDMEM) {
 	  throw new InvalidJavaOptionsException();
 	}
-	else if (protocol == com.renrador.jnbproxy.JavaScheme.TCP) {
+	else if (protocol == com.renrador.jnbproxy.JavaScheme.BINARY) {
 	  return "tcp";
 	}
 	else {
@@ -175,7 +175,7 @@ namespace com.renrador.alvaDex {
 
       switch (protString) {
         case "binary": 
-        this.protocol = com.renrador.jnbproxy.JavaScheme.TCP; 
+        this.protocol = com.renrador.jnbproxy.JavaScheme.BINARY; 
         break;
 	
         case "http": 
@@ -183,7 +183,7 @@ namespace com.renrador.alvaDex {
         break;
 	
         case "sharedmem": 
-        this.protocol = com.renrador.jnbproxy.JavaScheme.SharedMemory;
+        this.protocol = com.renrador.jnbproxy.JavaScheme.SHAREDMEM;
         break;
 
         default: 
@@ -213,7 +213,7 @@ namespace com.renrador.alvaDex {
       String isJSharpCompatible = (String)regKey?.GetValue(ISJSHARPCOMPATIBLE);
       String is50Targeted = (String)regKey?.GetValue(IS50TARGETED);
 
-      if (protocol != com.renrador.jnbproxy.JavaScheme.SharedMemory) {
+      if (protocol != com.renrador.jnbproxy.JavaScheme.SHAREDMEM) {
 	if (this.javaExe == null || File.Exists(this.javaExe) == false) {
 	  this.javaExe = this.searchJavaExe();
 	  errorsFound = true;
@@ -260,7 +260,7 @@ namespace com.renrador.alvaDex {
       this.remotePort = Int32.Parse(remotePortString);
 
       this.jvmDll = (String)regKey?.GetValue(JVMDLLNAME);
-      if (protocol == com.renrador.jnbproxy.JavaScheme.SharedMemory) {
+      if (protocol == com.renrador.jnbproxy.JavaScheme.SHAREDMEM) {
 	if (this.jvmDll == null || File.Exists(this.jvmDll) == false) {
 	  this.jvmDll = this.searchJvmDll();
 	  errorsFound = true;
@@ -330,7 +330,7 @@ namespace com.renrador.alvaDex {
 	  regKey.SetValue(JAVAMEM, this.javaMem);
 	  regKey.SetValue(ISJSHARPCOMPATIBLE, this.isJSharpCompatible);
 	  regKey.SetValue(IS50TARGETED, this.is50Targeted);
-	  regKey.SetValue(PROTOCOLNAME, this.protocol == com.renrador.jnbproxy.JavaScheme.TCP ? "binary" : this.protocol == com.renrador.jnbproxy.JavaScheme.HTTP ? "http" : "sharedmem");
+	  regKey.SetValue(PROTOCOLNAME, this.protocol == com.renrador.jnbproxy.JavaScheme.BINARY ? "binary" : this.protocol == com.renrador.jnbproxy.JavaScheme.HTTP ? "http" : "sharedmem");
 	  regKey.SetValue(REMOTEHOSTNAME, this.remoteHost);
 	  regKey.SetValue(REMOTEPORTNAME, this.remotePort.ToString());
 	  regKey.SetValue(JVMDLLNAME, this.jvmDll.ToString());

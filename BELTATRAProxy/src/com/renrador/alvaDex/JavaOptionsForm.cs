@@ -944,7 +944,7 @@ namespace com.renrador.alvaDex
 				if (BinaryRadioButton.Checked)
 					return JavaScheme.BINARY;
 				if (SOAPRadioButton.Checked)
-					return JavaScheme.SOAP;
+					return JavaScheme.HTTP;
 				throw new InvalidJavaOptionsException();
 			}
 			set {

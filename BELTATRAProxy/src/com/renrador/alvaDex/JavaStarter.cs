@@ -34,7 +34,7 @@ namespace com.renrador.alvaDex
 			if (project != null && project.needJavaSide())
 			{
 				JavaOptions options = readOptions();
-				if (options != null && options.StartJavaAutomatically && options.Protocol != JavaScheme.SharedMemory)
+				if (options != null && options.StartJavaAutomatically && options.Protocol != JavaScheme.SHAREDMEM)
 				{
 					start(project, options);
 				}
@@ -52,7 +52,7 @@ namespace com.renrador.alvaDex
 			{
 				return false;
 			}
-			if (options.Protocol == JavaScheme.SharedMemory || !options.StartJavaAutomatically)
+			if (options.Protocol == JavaScheme.SHAREDMEM || !options.StartJavaAutomatically)
 			{
 				return true;		// the Java side runs inside the remoting layer, or the user runs it
 			}

@@ -1139,7 +1139,7 @@ namespace com.renrador.alvaDex
 			// reconfigure remoting as specified by the user if necessary
 			try
 			{
-				if(javaOptions.Protocol == JavaScheme.IKVM)
+				if(javaOptions.Protocol == JavaScheme.SHAREDMEM)
 				{
 					ClassPath cp = editorPanel.CurrentProject.Classpath;
 					string cpString;
@@ -1149,12 +1149,12 @@ namespace com.renrador.alvaDex
 						cpString = cp.ToString();
 					if (javaOptions.JavaMem == null || "".Equals(javaOptions.JavaMem))
 					{
-					  BELTATRARemotingConfiguration.specifyRemotingConfiguration(JavaScheme.IKVM, javaOptions.JvmDll, 
+					  BELTATRARemotingConfiguration.specifyRemotingConfiguration(JavaScheme.SHAREDMEM, javaOptions.JvmDll, 
 						javaOptions.JnbcoreFile, javaOptions.BcelFile, cpString);
 					}
 					else
 					{
-					  BELTATRARemotingConfiguration.specifyRemotingConfiguration(JavaScheme.IKVM, javaOptions.JvmDll, 
+					  BELTATRARemotingConfiguration.specifyRemotingConfiguration(JavaScheme.SHAREDMEM, javaOptions.JvmDll, 
 						javaOptions.JnbcoreFile, javaOptions.BcelFile, cpString, "-Xmx" + javaOptions.JavaMem);
 					}
 				}

@@ -17,7 +17,7 @@ namespace com.renrador.alvaDex {
 
     public MissingClassesForm(ProjectType projectType, MissingClassesType missingClassesType) {
       InitializeComponent();
-      if (missingClassesType == MissingClassesType.Missing) {
+      if (missingClassesType == MissingClassesType.missingClasses) {
 	this.Text = "Missing classes";
 	if (projectType == ProjectType.DotNetToJava) {
 	  label1.Text = String.Format(format, "Java"); 

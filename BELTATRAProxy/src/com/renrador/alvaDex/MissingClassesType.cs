@@ -5,8 +5,7 @@ namespace com.renrador.alvaDex
 	/// </summary>
 	public enum MissingClassesType
 	{
-		Missing,
-		missingClasses = Missing,
+		missingClasses,
 		eeClasses
 	}
 }
