@@ -984,56 +984,6 @@ namespace com.renrador.alvaDex
 		}
 		#endregion
 	
-		/// <summary>
-		/// The main entry point for the application.
-		/// </summary>
-		[STAThread]
-		static void Main() 
-		{
-
-			try
-			{
-				System.Windows.Forms.Application.Run(new MainForm());
-			}
-			catch(TypeLoadException e)
-			{
-				if(e.Message.IndexOf("PInvoke") != -1)
-				{
-					MessageBox.Show("In order to make this version of BELTATRAProxy compatible with .NET Framework 1.0, you will need to create or modify your application configuration file as described in the Installation Guide in the section \"Using RenraDorPro with .NET Framework 1.0\".", "Compatibility with .NET v1.0");
-				}
-				else
-				{
-					unhandledError(e);
-					throw;
-				}
-			}
-			catch(InvalidJavaOptionsException x)
-			{
-				MessageBox.Show(
-					"You must fill in or confirm the Java options before you can use this tool to generate proxies.", 
-					"Invalid Java options", 
-					MessageBoxButtons.OK);
-				unhandledError(x);
-			}
-			catch(Exception e)
-			{
-				unhandledError(e);
-				throw;
-			}
-		}
-
-		/// <summary>
-		/// a simple error logger and closing function
-		/// </summary>
-		static void unhandledError(Exception e)
-		{
-			ErrorLogger.logException(e);
-
-
-			// kill off the Java process
-			JavaStarter.Instance.killJavaSide();
-		}
-
 		private void MainForm_Load(object sender, System.EventArgs e)
 		{
 			// disable the new project option until we do our checks
@@ -1367,8 +1317,7 @@ namespace com.renrador.alvaDex
 		{
 			string pathAndExe = Application.ExecutablePath;
 			int backSlashPos = pathAndExe.LastIndexOf('\\');
-			string justpath = pathAndExe.Substring(0,backSlashPos+1);
-			return justpath;
+			return pathAndExe.Substring(0,backSlashPos+1);
 							
 		}
 
