@@ -49,7 +49,7 @@ namespace com.renrador.alvaDex
         private static string adjustDirectoryPath(string path)
         {
             try {
-                string[] files = Directory.GetFiles(path);                  // this is a directory
+                Directory.GetFiles(path);                                   // this is a directory
                 return path + System.IO.Path.DirectorySeparatorChar;
             }
             catch (System.Exception) {

@@ -333,7 +333,7 @@ namespace com.renrador.alvaDex {
 	  regKey.SetValue(PROTOCOLNAME, this.protocol == com.renrador.jnbproxy.JavaScheme.BINARY ? "binary" : this.protocol == com.renrador.jnbproxy.JavaScheme.HTTP ? "http" : "sharedmem");
 	  regKey.SetValue(REMOTEHOSTNAME, this.remoteHost);
 	  regKey.SetValue(REMOTEPORTNAME, this.remotePort.ToString());
-	  regKey.SetValue(JVMDLLNAME, this.jvmDll.ToString());
+	  regKey.SetValue(JVMDLLNAME, this.jvmDll);
 	  regKey.SetValue(WARNONSHAREDMEMNAME, this.warnOnSharedMem.ToString());
 	  
 	  regKey.Close();
